@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using System.Linq;
+using Warlord.UserInterface;
+using Warlord.Utils;
+
+namespace Assets.Scripts.UserInterface.MainMenu.Selection
+{
+	/// <summary>
+	/// Root of the main menu; the Continue button appears only when at least one save exists.
+	/// </summary>
+	public class MainButtonSelection : IButtonSelection
+	{
+		public MainButtonSelection()
+		{
+		}
+		public void CreateButtons(ButtonFactory buttonFactory, ButtonSelectionFactory buttonSelectionFactory, System.Action<IButtonSelection> onNextSelection)
+		{
+			Dictionary<GameFileIo.TotalData, string> saves = GameFileIo.LoadSavefiles();
+			if (System.Linq.Enumerable.Any(saves))
+			{
+				buttonFactory.CreateButton("Continue", delegate()
+				{
+					// A null next selection ends the menu flow before the level loads.
+					onNextSelection(null);
+					// Loads whichever save the dictionary yields first; its ordering comes from
+					// LoadSavefiles.
+					MainMenuManager.Instance.LoadLevel(System.Linq.Enumerable.First(saves).Value);
+				});
+			}
+			buttonFactory.CreateButton("New Game", delegate()
+			{
+				onNextSelection.Invoke(buttonSelectionFactory.GetButtonSelection(ButtonSelectionFactory.ButtonSelectionType.MapSize));
+			});
+			buttonFactory.CreateButton("Load Game", delegate()
+			{
+				onNextSelection.Invoke(buttonSelectionFactory.GetButtonSelection(ButtonSelectionFactory.ButtonSelectionType.Load));
+			});
+			buttonFactory.CreateButton("Tutorial", delegate()
+			{
+				onNextSelection(null);
+				// Single throws unless exactly one level path contains "TUTORIAL", so a missing or
+				// duplicated tutorial file breaks this button.
+				MainMenuManager.Instance.LoadLevel(System.Linq.Enumerable.Single(System.Linq.Enumerable.Where(GameFileIo.GetLevelPaths(), (string p) => p.Contains("TUTORIAL"))));
+			});
+			buttonFactory.CreateButton("Settings", delegate()
+			{
+				onNextSelection.Invoke(buttonSelectionFactory.GetButtonSelection(ButtonSelectionFactory.ButtonSelectionType.Settings));
+			});
+			buttonFactory.CreateButton("Exit Game", delegate()
+			{
+				UnityEngine.Application.Quit();
+			});
+		}
+		public void Finish()
+		{
+		}
+		public void Init()
+		{
+		}
+	}
+}

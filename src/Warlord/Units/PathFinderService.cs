@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+using Warlord.Cells;
+using System.Linq;
+
+namespace Warlord.Units
+{
+    public class PathFinderService
+    {
+        public PathFinderService()
+        {
+        }
+
+        /// <summary>
+        /// Drops cells with negative power and trailing occupied cells; an empty result falls back
+        /// to the start cell alone.
+        /// </summary>
+        public List<Cell> CutCellsThatCantBeReachedInSingleTurn(List<Cell> path, PathFinderMap pathFinderMap)
+        {
+            Cell pathFrom = path.First();
+
+            var newPath = path.Where(c => pathFinderMap.GetRemainingPower(c) >= 0).ToList();
+            while (newPath.Any() && newPath.Last().HasUnit())
+            {
+                newPath.Remove(newPath.Last());
+            }
+
+            if (!newPath.Any())
+            {
+                newPath.Add(pathFrom);
+            }
+
+            return newPath;
+        }
+
+        /// <summary>
+        /// Returns null for unreachable targets; otherwise walks back from the target along the
+        /// neighbour with the most remaining power.
+        /// </summary>
+        public List<Cell> GetPath(Cell from, Cell to, PathFinderMap pathFinderMap)
+        {
+            if (!pathFinderMap.CanBeReachedInMultipleTurns(to))
+            {
+                return null;
+            }
+
+            List<Cell> pathImReversedOrder = new List<Cell>();
+
+            Cell pathCurrent = to;
+            while (pathCurrent != from)
+            {
+                pathImReversedOrder.Add(pathCurrent);
+                pathCurrent = pathCurrent.Neighbors.Where(c => c != null).OrderByDescending(c => pathFinderMap.GetRemainingPower(c)).First();
+            }
+
+            pathImReversedOrder.Add(from);
+
+            pathImReversedOrder.Reverse();
+
+            return pathImReversedOrder;
+        }
+    }
+}
