@@ -8,7 +8,6 @@ using Warlord.Utils;
 using Warlord.Buildings;
 using Warlord.Stage;
 using System;
-using Warlord.Player;
 using Assets.Scripts.Tutorial;
 
 namespace Warlord.Actions {

@@ -8,7 +8,6 @@ using Warlord.Units;
 using Warlord.Animations;
 using Warlord.Utils;
 using Warlord.Stage;
-using Warlord.UI;
 
 namespace Warlord.Actions {
     /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Assets.Scripts.Enums;
 using UnityEngine;
 
 namespace Warlord.Stage

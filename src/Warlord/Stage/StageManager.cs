@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Utils;
-using DestMath;
 using Warlord.Buildings;
 using Warlord.Cells;
 using Warlord.Control;

@@ -18,6 +18,13 @@ namespace Warlord.Units
         private readonly Cell from;
         private readonly bool stopAtZero;
 
+        /// <summary>
+        /// Stops at zero: enough for a move or action this turn.
+        /// </summary>
+        public PathFinderMap(Weather weather, Cell from) : this(weather, from, true)
+        {
+        }
+
         public PathFinderMap(Weather weather, Cell from, bool stopAtZero)
         {
             this.from = from;

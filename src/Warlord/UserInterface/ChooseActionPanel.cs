@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using Warlord.ActionSelections;
 using Warlord.Control;
 using Warlord.Extensions;
-using Warlord.Sound;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

@@ -1,5 +1,4 @@
 using Assets.Scripts.UserInterface.Panels;
-using DestMath;
 using System;
 using System.Collections.Generic;
 using System.Linq;

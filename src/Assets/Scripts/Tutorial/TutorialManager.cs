@@ -2,8 +2,6 @@ using Warlord;
 using UnityEngine;
 using Assets.Scripts.Tutorial;
 using Warlord.Stage;
-using Warlord.Levels;
-using Warlord.UI;
 using Warlord.Units;
 using Warlord.Buildings;
 using Assets.Scripts.Tutorial.Steps;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Warlord;
-using Warlord.Sound;
 
 namespace Assets.Scripts.UserInterface
 {

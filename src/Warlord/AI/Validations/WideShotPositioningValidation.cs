@@ -2,7 +2,6 @@ using UnityEngine;
 using Warlord.AI.Validations;
 using Warlord.Actions;
 using Warlord.Cells;
-using Warlord.HeatMaps;
 using Warlord.Services;
 using Warlord.Units;
 

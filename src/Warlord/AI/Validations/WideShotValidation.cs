@@ -1,9 +1,7 @@
 using UnityEngine;
 using Warlord.AI.Validations;
 using Warlord.Actions;
-using Warlord.Api;
 using Warlord.Cells;
-using Warlord.Data;
 using Warlord.Services;
 using Warlord.Units;
 

@@ -1,0 +1,9 @@
+using Warlord.Cells;
+
+namespace Warlord.AI.Validations
+{
+    public interface IAiValidation
+    {
+        ValidationResult Process(Cell cellWithUnit);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Warlord.Actions
+{
+    public interface IAction
+    {
+        void Execute();
+
+        bool CanBeExecuted();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Warlord.Animations
+{
+    public interface IAttackAnimation
+    {
+        void KickOff();
+    }
+}

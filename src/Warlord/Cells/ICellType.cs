@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace Warlord.Cells
+{
+    public interface ICellType
+    {
+        float GetHeight();
+
+        string GetName();
+
+        Color GetTextureBlendWeights();
+
+        bool IsWater();
+    }
+}

@@ -1,0 +1,6 @@
+namespace Warlord
+{
+    public interface ICallback
+    {
+    }
+}

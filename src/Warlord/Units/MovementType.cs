@@ -1,0 +1,9 @@
+namespace Warlord.Units
+{
+    public enum MovementType
+    {
+        LAND,
+        AIR,
+        WATER
+    }
+}
