@@ -26,10 +26,8 @@ namespace Example
 			{
 				Host.PersistentDataPath = args[data + 1];
 			}
-			Scenes.Register();
-			Host.LoadScene("mainmenu");
+			Commands.Start();
 			LocalSettings.Instance.ShowFastAiFight = args.Contains("--fast-ai");
-			Commands.Frames(Commands.FramesAfterCommand);
 
 			string line;
 			while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
@@ -60,6 +58,16 @@ namespace Example
 		public const int FramesAfterCommand = 5;
 
 		private static GameObject pointed;
+
+		/// <summary>
+		/// Registers the scenes and shows the main menu.
+		/// </summary>
+		public static void Start()
+		{
+			Scenes.Register();
+			Host.LoadScene("mainmenu");
+			Frames(FramesAfterCommand);
+		}
 
 		public static void Frames(int count)
 		{
@@ -166,9 +174,7 @@ namespace Example
 
 		private static string Press(string label)
 		{
-			GameObject target = Active<Selectable>()
-				.Where(s => s.interactable && (s is Button || s is Toggle) && Labels(s.gameObject).Any(l => Same(l, label)))
-				.Select(s => s.gameObject).FirstOrDefault();
+			GameObject target = Find(label, s => s.interactable && (s is Button || s is Toggle));
 			if (target == null)
 			{
 				return "no button " + label + "\n";
@@ -187,7 +193,7 @@ namespace Example
 
 		private static string Point(string label)
 		{
-			GameObject target = Active<Selectable>().Where(s => Labels(s.gameObject).Any(l => Same(l, label))).Select(s => s.gameObject).FirstOrDefault();
+			GameObject target = Find(label, s => true);
 			if (target == null)
 			{
 				return "no button " + label + "\n";
@@ -236,25 +242,22 @@ namespace Example
 		/// </summary>
 		private static void Describe(GameObject go, StringBuilder text)
 		{
-			Toggle toggle = go.GetComponent<Toggle>();
-			Slider slider = go.GetComponent<Slider>();
-			TMP_InputField field = go.GetComponent<TMP_InputField>();
 			if (go.GetComponent<Button>() is Button button)
 			{
 				text.AppendLine("[" + string.Join(" | ", Labels(go)) + "]" + (button.interactable ? string.Empty : " (disabled)"));
 				return;
 			}
-			if (toggle != null)
+			if (go.GetComponent<Toggle>() is Toggle toggle)
 			{
 				text.AppendLine((toggle.isOn ? "[x] " : "[ ] ") + string.Join(" | ", Labels(go)));
 				return;
 			}
-			if (slider != null)
+			if (go.GetComponent<Slider>() is Slider slider)
 			{
 				text.AppendLine(go.name + ": " + slider.value.ToString("0.##", CultureInfo.InvariantCulture));
 				return;
 			}
-			if (field != null)
+			if (go.GetComponent<TMP_InputField>() is TMP_InputField field)
 			{
 				text.AppendLine(go.name + ": \"" + field.text + "\"");
 				return;
@@ -271,6 +274,18 @@ namespace Example
 					Describe(child.gameObject, text);
 				}
 			}
+		}
+
+		/// <summary>
+		/// The first active widget with that label, else the first whose label starts with it (a save
+		/// entry's label goes on with its date).
+		/// </summary>
+		private static GameObject Find(string label, Func<Selectable, bool> usable)
+		{
+			List<Selectable> widgets = Active<Selectable>().Where(usable).ToList();
+			Selectable found = widgets.FirstOrDefault(s => Labels(s.gameObject).Any(l => Same(l, label)))
+				?? widgets.FirstOrDefault(s => Labels(s.gameObject).Any(l => l.StartsWith(label.Trim(), StringComparison.OrdinalIgnoreCase)));
+			return found == null ? null : found.gameObject;
 		}
 
 		private static IEnumerable<T> Active<T>()

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Data;
 using Assets.Scripts.UserInterface.MainMenu;

@@ -8,13 +8,8 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float deltaTime { get; private set; }
-		public static float smoothDeltaTime { get; private set; }
-
-		internal static void Advance(float dt)
-		{
-			deltaTime = smoothDeltaTime = dt;
-		}
+		public static float deltaTime { get; internal set; }
+		public static float smoothDeltaTime { get; internal set; }
 	}
 
 	public enum MouseButton { LeftMouse = 0, RightMouse = 1, MiddleMouse = 2 }

@@ -136,9 +136,7 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-
-		public T GetComponentInChildren<T>(bool includeInactive)
+		public T GetComponentInChildren<T>(bool includeInactive = false)
 		{
 			if (includeInactive || activeInHierarchy)
 			{
@@ -155,9 +153,7 @@ namespace UnityEngine
 			return default;
 		}
 
-		public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			var list = new List<T>();
 			Collect(includeInactive, list);
@@ -171,7 +167,6 @@ namespace UnityEngine
 			foreach (Transform child in transform.children)
 				child.gameObject.Collect(includeInactive, list);
 		}
-
 	}
 
 	public class Component : Object
@@ -183,12 +178,8 @@ namespace UnityEngine
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
-		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>(false);
-		public T GetComponentInChildren<T>(bool includeInactive) => gameObject.GetComponentInChildren<T>(includeInactive);
-		public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>(false);
-		public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject.GetComponentsInChildren<T>(includeInactive);
+		public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
 	}
 
 	public class Behaviour : Component

@@ -1,5 +1,5 @@
-// Stand-in engine's host hooks (not part of the engine API): the example and the tests play the
-// engine's part through this class; nothing in the game's scripts calls it.
+// Stand-in for the engine's host side (not the engine itself): the example and the tests play the
+// engine's part through these hooks; nothing in the game's scripts calls them.
 using System;
 using System.Collections.Generic;
 using System.IO;

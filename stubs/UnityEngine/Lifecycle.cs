@@ -278,7 +278,7 @@ namespace UnityEngine
 		{
 			inFrame = true;
 			frameCount++;
-			Time.Advance(dt);
+			Time.deltaTime = Time.smoothDeltaTime = dt;
 			for (int i = 0; i < behaviours.Count; i++)
 			{
 				MonoBehaviour b = behaviours[i];
