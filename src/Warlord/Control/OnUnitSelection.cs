@@ -54,6 +54,7 @@ namespace Warlord.Control {
         public void Activate() { }
 
         public void CleanUp() {
+            CallbackManager.Instance.OnChooseActionRequest(Vector3.zero, new List<IActionSelection>(), null);
             CallbackManager.Instance.Visualize(new Dictionary<Cell, Color>());
             CallbackManager.Instance.VisualizeHexCellLabels(new Dictionary<Cell, string>());
         }
