@@ -1,7 +1,12 @@
 using System;
 using System.IO;
+using System.Linq;
+using Assets.Scripts.UserInterface.MainMenu;
 using Example;
 using UnityEngine;
+using Warlord.Cells;
+using Warlord.Hex;
+using Warlord.Stage;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -24,6 +29,7 @@ namespace Tests
 				Scenes.Register();
 				registered = true;
 			}
+			ResetSettings();
 			Host.LoadScene("mainmenu");
 			Commands.Frames(Commands.FramesAfterCommand);
 		}
@@ -36,6 +42,53 @@ namespace Tests
 				printed += Commands.Run(line);
 			}
 			return printed;
+		}
+
+		/// <summary>
+		/// The settings objects outlive scenes, and so tests: each test starts from the defaults
+		/// (animations on, no development build, no fast AI fight), saved where the menu reads them.
+		/// </summary>
+		private static void ResetSettings()
+		{
+			Host.PointerOverUi = false;
+			if (GlobalSettings.Instance == null)
+			{
+				return;
+			}
+			GlobalSettings.Instance.IsDevEnvironment = false;
+			GlobalSettings.Instance.DisabledAnimations = false;
+			GlobalSettings.Instance.MusicVolume = 0.8f;
+			GlobalSettings.Instance.SfxVolume = 1f;
+			LocalSettings.Instance.ShowFastAiFight = false;
+			SettingsManagerIo.SaveSettings();
+		}
+
+		/// <summary>
+		/// Starts a shipped small map from the main menu, in the development build when dev is set
+		/// (the editor panel shows, any team's units move and any team's building buys).
+		/// </summary>
+		protected static void StartLevel(string name, bool dev = false)
+		{
+			GlobalSettings.Instance.IsDevEnvironment = dev;
+			Run("press New Game", "press Small Size Maps", "press " + name);
+		}
+
+		/// <summary>
+		/// Lets the game run with the pointer resting on the UI (as on a button the player just
+		/// pressed), so the board is not hovered meanwhile.
+		/// </summary>
+		protected static void Wait(float seconds)
+		{
+			Host.PointerOverUi = true;
+			Run("wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
+		}
+
+		/// <summary>
+		/// The game's cell at offset coordinates x, z (as `screen` prints them).
+		/// </summary>
+		protected static Cell CellAt(int x, int z)
+		{
+			return StageManager.Instance.hexGrid.GetCells().Single(c => c.HexCoordinates.Equals(HexCoordinates.FromOffsetCoordinates(x, z)));
 		}
 	}
 }

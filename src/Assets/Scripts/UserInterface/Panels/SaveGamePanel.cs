@@ -49,9 +49,8 @@ namespace Assets.Scripts.UserInterface.Panels
                     EventSystem.current.SetSelectedGameObject(entry.gameObject);
                 }
 
-                // Matches by the digit anywhere in the path; SingleOrDefault throws if two slot
-                // paths contain the same digit.
-                var wrapper = slots.Where(d => d.Key.Contains((i + 1).ToString())).Select(d => d.Value).SingleOrDefault();
+                // Matches by the digit in the file name, not in the folder's path.
+                var wrapper = slots.Where(d => Path.GetFileName(d.Key).Contains((i + 1).ToString())).Select(d => d.Value).SingleOrDefault();
                 if (wrapper != null)
                 {
                     entry.transform.Find("Description").GetComponent<TextMeshProUGUI>().text = Path.GetFileNameWithoutExtension(totalDatas[wrapper]) + " " + wrapper.DateTime.ToString();

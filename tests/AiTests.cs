@@ -1,0 +1,47 @@
+using System.Linq;
+using Assets.Scripts.AI.Services;
+using Warlord.AI;
+using Warlord.Cells;
+using Warlord.Stage;
+using Warlord.Teams;
+using Warlord.Units;
+using Xunit;
+
+namespace Tests
+{
+	public class AiTests : GameTest
+	{
+		[Fact]
+		public void AiTestingListsValidationsDrawsScoresAndRunsTheBestAction()
+		{
+			StartLevel("Meadow Duel", dev: true);
+			string screen = Run("press AI Testing", "click 29 25", "screen");
+			Assert.Contains("[x] SimpleMoveValidation\n[ ] AttackUnitValidation\n[ ] CaptureBuildingValidation\n[ ] TransporterPassengerValidation\n", screen);
+			Run("press CaptureBuildingValidation");
+			Assert.NotEmpty(StageManager.Instance.uiManager.CellLabelCanvas.GetComponentsInChildren<UnityEngine.UI.Text>());
+			Run("click 29 25");
+			Assert.False(CellAt(29, 25).HasUnit());
+			Assert.Contains(StageManager.Instance.hexGrid.GetCells(), c => c.HasUnit() && c.GetUnit().GetTeam().GetTeamType().GetName() == "Team Blue" && !c.GetUnit().IsActive());
+		}
+
+		[Fact]
+		public void ComputerBuysWhatItNeedsMostOrSavesForIt()
+		{
+			StartLevel("Meadow Duel");
+			var cells = StageManager.Instance.hexGrid.GetCells();
+			Cell factory = CellAt(31, 27);
+			Team blue = factory.GetBuilding().GetTeam();
+			Assert.Equal("Infantry", new BuyUnitDeterminationService(cells, blue).GetUnitTypeToBuy(factory).GetName());
+			// With four infantry a first tank matters most: without its price the money is saved.
+			foreach (int x in new[] { 30, 31, 32 })
+			{
+				Unit.Create(CellAt(x, 28), UnitTypeFactory.GetByName("Infantry"), blue);
+			}
+			Assert.Null(new BuyUnitDeterminationService(cells, blue).GetUnitTypeToBuy(factory));
+			blue.SpendMoney(-1000);
+			new BuyUnitsService().Process(cells, blue);
+			Assert.Equal("Tank", factory.GetUnit().GetUnitType().GetName());
+			Assert.Equal(0f, blue.GetMoney());
+		}
+	}
+}

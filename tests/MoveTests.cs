@@ -1,0 +1,38 @@
+using Warlord.Units;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	public class MoveTests : GameTest
+	{
+		[Fact]
+		public void ClickedUnitMovesAndIsSpentForTheTurn()
+		{
+			StartLevel("Meadow Duel");
+			Run("click 21 25", "click 24 25");
+			Assert.False(CellAt(21, 25).HasUnit());
+			Assert.Contains("(24, 25) Meadow, unit Infantry Team Red 100\n", Run("screen"));
+			// A spent unit is not selected again: the click opens the menu, the next closes it.
+			Run("click 24 25", "click 24 25", "click 23 25");
+			Assert.True(CellAt(24, 25).HasUnit());
+		}
+
+		[Fact]
+		public void MergedUnitsBecomeOneWithTheirEnergiesAdded()
+		{
+			StartLevel("Meadow Duel", dev: true);
+			Run("press Team", "press Team Red", "press Buildings", "press Factory", "click 28 25", "press Construction Off",
+				"click 28 25", "press Infantry", "click 29 25", "press Attack", "click 28 25");
+			Wait(4);
+			Run("click 28 25", "press Move", "click 27 25", "click 28 25", "press Infantry");
+			Unit merged = CellAt(28, 25).GetUnit();
+			Assert.Equal(45f, CellAt(27, 25).GetUnit().GetEnergy(), 3);
+			Run("click 28 25", "press Move", "click 27 25", "press Merge");
+			Assert.False(CellAt(28, 25).HasUnit());
+			Assert.Equal(100f, CellAt(27, 25).GetUnit().GetEnergy(), 3);
+			Wait(3);
+			Assert.True(merged == null);
+		}
+	}
+}
