@@ -1,4 +1,3 @@
-using System.Linq;
 using Assets.Scripts.AI.Services;
 using Warlord.AI;
 using Warlord.Cells;
@@ -22,6 +21,25 @@ namespace Tests
 			Run("click 29 25");
 			Assert.False(CellAt(29, 25).HasUnit());
 			Assert.Contains(StageManager.Instance.hexGrid.GetCells(), c => c.HasUnit() && c.GetUnit().GetTeam().GetTeamType().GetName() == "Team Blue" && !c.GetUnit().IsActive());
+		}
+
+		[Fact]
+		public void FastAiFightPlaysItselfToAWinner()
+		{
+			// A map maker's set-up: blue without headquarter, saved by the autosave of red's day 1.
+			StartLevel("Meadow Duel", dev: true);
+			Run("press Buildings", "press No Building", "click 32 25", "press Construction Off", "click 20 20", "press End Turn");
+			Wait(8);
+			Run("click 20 20", "press Exit Map");
+			LocalSettings.Instance.ShowFastAiFight = true;
+			Run("press Continue");
+			string screen = string.Empty;
+			for (int second = 0; second < 120 && !screen.Contains(" wins!"); second++)
+			{
+				Wait(1);
+				screen = Run("screen");
+			}
+			Assert.Contains("Team Red wins!\n", screen);
 		}
 
 		[Fact]

@@ -1,4 +1,3 @@
-using Warlord.Cells;
 using Warlord.Combat;
 using Warlord.Services;
 using Warlord.Stage;

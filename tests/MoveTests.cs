@@ -1,5 +1,4 @@
 using Warlord.Units;
-using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -21,6 +20,8 @@ namespace Tests
 		[Fact]
 		public void MergedUnitsBecomeOneWithTheirEnergiesAdded()
 		{
+			// A red factory by the blue infantry; blue hits the bought infantry down to 45, which steps aside
+			// for a second one bought there.
 			StartLevel("Meadow Duel", dev: true);
 			Run("press Team", "press Team Red", "press Buildings", "press Factory", "click 28 25", "press Construction Off",
 				"click 28 25", "press Infantry", "click 29 25", "press Attack", "click 28 25");

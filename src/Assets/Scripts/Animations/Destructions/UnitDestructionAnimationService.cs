@@ -15,7 +15,6 @@ namespace Assets.Scripts.Animations.Destructions
     {
         public void PlayAnimationAndDestroy(Unit unit)
         {
-            if (unit.gameObject.GetComponentInChildren<Animation>() == null) System.Console.WriteLine("DBG null anim: destroyed=" + (unit == null) + " active=" + unit.gameObject.activeInHierarchy + " energy=" + unit.GetEnergy() + " parent=" + (unit.transform.parent == null ? "none" : unit.transform.parent.name) + " children=" + string.Join(",", System.Linq.Enumerable.Select(unit.GetComponentsInChildren<Transform>(true), t => t.name + (t.gameObject.activeSelf ? "" : "(off)"))) + "\n" + System.Environment.StackTrace);
             // Exact type checks; other types get no animation and are removed after 0.1 s.
             if (unit.GetUnitType().GetType() == typeof(Infantry))
             {
