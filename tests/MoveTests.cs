@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Warlord.Units;
 using Xunit;
 
@@ -9,7 +11,12 @@ namespace Tests
 		public void ClickedUnitMovesAndIsSpentForTheTurn()
 		{
 			StartLevel("Meadow Duel");
+			StringWriter errors = new StringWriter();
+			TextWriter stderr = Console.Error;
+			Console.SetError(errors);
 			Run("click 21 25", "click 24 25");
+			Console.SetError(stderr);
+			Assert.DoesNotContain("Error:", errors.ToString());
 			Assert.False(CellAt(21, 25).HasUnit());
 			Assert.Contains("(24, 25) Meadow, unit Infantry Team Red 100\n", Run("screen"));
 			// A spent unit is not selected again: the click opens the menu, the next closes it.

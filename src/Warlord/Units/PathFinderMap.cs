@@ -19,9 +19,9 @@ namespace Warlord.Units
         private readonly bool stopAtZero;
 
         /// <summary>
-        /// Stops at zero: enough for a move or action this turn.
+        /// Built without stopAtZero, so GetPath can also ask CanBeReachedInMultipleTurns.
         /// </summary>
-        public PathFinderMap(Weather weather, Cell from) : this(weather, from, true)
+        public PathFinderMap(Weather weather, Cell from) : this(weather, from, false)
         {
         }
 
