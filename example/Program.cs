@@ -131,6 +131,8 @@ namespace Example
 					Host.Frame(Step);
 					InControl.InputManager.ActiveDevice.LeftStick.X = 0f;
 					InControl.InputManager.ActiveDevice.LeftStick.Y = 0f;
+					// One frame more than the marker's 0.2 s pause, so that the next push steps too.
+					Host.Frame(Step);
 					break;
 				case "pad":
 					InControl.InputManager.ActiveDevice.Action1.IsPressed = true;

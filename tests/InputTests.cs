@@ -61,9 +61,9 @@ namespace Tests
 		public void StickMovesTheMarkerAndThePadClicksIt()
 		{
 			StartLevel("Meadow Duel");
-			// The marker repeats a step at most every 0.2 s.
-			Run("click 21 25", "stick 1 0", "wait 0.1", "stick 1 0", "pad");
-			Assert.True(CellAt(23, 25).HasUnit());
+			// Two pushes in a row step twice, then up-left leads to the row above.
+			Run("click 21 25", "stick 1 0", "stick 1 0", "stick -0.5 0.866", "pad");
+			Assert.True(CellAt(23, 26).HasUnit());
 			Assert.False(CellAt(21, 25).HasUnit());
 		}
 	}

@@ -42,10 +42,10 @@ namespace Warlord.UserInterface
 		bool ziczac;
 		public Vector3 Move(InControl.TwoAxisInputControl direction)
 		{
-			// Vector2.Angle gives 0 to 180 only; the sign of X picks the left half.
+			// Vector2.Angle gives 0 to 180 only; on the left half (X < 0) the clockwise angle is 360 minus it.
 			float angle = Vector2.Angle(Vector2.up, direction);
             if (direction.X < 0)
-                angle += 180;
+                angle = 360 - angle;
 
 			float camAngle = Camera.main.transform.localEulerAngles.y;
 			// Adding the camera yaw makes stick input relative to the view; +720 keeps the modulo
