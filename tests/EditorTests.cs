@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -8,19 +7,12 @@ using Xunit;
 
 namespace Tests
 {
-	public class EditorTests : GameTest, IDisposable
+	public class EditorTests : GameTest
 	{
-		private static readonly string ShippedAssets = Host.StreamingAssetsPath;
-
-		public void Dispose()
-		{
-			Host.StreamingAssetsPath = ShippedAssets;
-		}
-
 		[Fact]
 		public void EditorPaintsTerrainPlacesBuildingsTogglesStreetsAndSavesAMap()
 		{
-			string levels = MainMenuTests.CopyLevels();
+			string levels = CopyLevels();
 			StartLevel("Meadow Duel", true);
 
 			int hills = Hills();

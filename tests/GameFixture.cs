@@ -4,6 +4,7 @@ using System.Linq;
 using Assets.Scripts.UserInterface.MainMenu;
 using Example;
 using UnityEngine;
+using Warlord.Buildings;
 using Warlord.Cells;
 using Warlord.Hex;
 using Warlord.Stage;
@@ -16,8 +17,9 @@ namespace Tests
 	/// <summary>
 	/// Starts the game as the example does, in a fresh data folder, at the main menu.
 	/// </summary>
-	public abstract class GameTest
+	public abstract class GameTest : IDisposable
 	{
+		private static readonly string ShippedAssets = Host.StreamingAssetsPath;
 		private static bool registered;
 
 		protected GameTest()
@@ -32,6 +34,27 @@ namespace Tests
 			ResetSettings();
 			Host.LoadScene("mainmenu");
 			Commands.Frames(Commands.FramesAfterCommand);
+		}
+
+		public void Dispose()
+		{
+			Host.StreamingAssetsPath = ShippedAssets;
+		}
+
+		/// <summary>
+		/// The shipped levels copied into the test's data folder, which the menu then lists, so a test may
+		/// add levels there. Returns the copy's levels folder.
+		/// </summary>
+		protected static string CopyLevels()
+		{
+			string levels = Path.Combine(Host.PersistentDataPath, "assets", "levels");
+			Directory.CreateDirectory(levels);
+			foreach (string file in Directory.GetFiles(Path.Combine(ShippedAssets, "levels")))
+			{
+				File.Copy(file, Path.Combine(levels, Path.GetFileName(file)));
+			}
+			Host.StreamingAssetsPath = Path.GetDirectoryName(levels);
+			return levels;
 		}
 
 		protected static string Run(params string[] lines)
@@ -71,6 +94,18 @@ namespace Tests
 		{
 			GlobalSettings.Instance.IsDevEnvironment = dev;
 			Run("press New Game", "press Small Size Maps", "press " + name);
+		}
+
+		/// <summary>
+		/// On Meadow Duel (development build), builds a neutral city at (22, 25) with the editor and has the
+		/// red infantry at (21, 25) move onto it and start capturing it. Returns the city.
+		/// </summary>
+		protected static Building StartCapturingACity()
+		{
+			StartLevel("Meadow Duel", dev: true);
+			Run("press Team", "press Neutral", "press Buildings", "press City", "click 22 25", "press Construction Off",
+				"click 21 25", "click 22 25", "press Capture");
+			return CellAt(22, 25).GetBuilding();
 		}
 
 		/// <summary>

@@ -8,31 +8,8 @@ using Xunit;
 
 namespace Tests
 {
-	public class MainMenuTests : GameTest, IDisposable
+	public class MainMenuTests : GameTest
 	{
-		private static readonly string ShippedAssets = Host.StreamingAssetsPath;
-
-		public void Dispose()
-		{
-			Host.StreamingAssetsPath = ShippedAssets;
-		}
-
-		/// <summary>
-		/// The shipped levels copied into the test's data folder, which the menu then lists, so a test may
-		/// add levels there. Returns the copy's levels folder.
-		/// </summary>
-		internal static string CopyLevels()
-		{
-			string levels = Path.Combine(Host.PersistentDataPath, "assets", "levels");
-			Directory.CreateDirectory(levels);
-			foreach (string file in Directory.GetFiles(Path.Combine(ShippedAssets, "levels")))
-			{
-				File.Copy(file, Path.Combine(levels, Path.GetFileName(file)));
-			}
-			Host.StreamingAssetsPath = Path.GetDirectoryName(levels);
-			return levels;
-		}
-
 		[Fact]
 		public void MainMenuOffersNewGame()
 		{

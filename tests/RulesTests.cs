@@ -29,10 +29,7 @@ namespace Tests
 		[Fact]
 		public void CaptureStartsAgainWhenTheUnitLeaves()
 		{
-			StartLevel("Meadow Duel", dev: true);
-			Run("press Team", "press Neutral", "press Buildings", "press City", "click 22 25", "press Construction Off",
-				"click 21 25", "click 22 25", "press Capture");
-			Building city = CellAt(22, 25).GetBuilding();
+			Building city = StartCapturingACity();
 			Assert.Equal(100f, city.GetCaptureResistance());
 			Wait(3);
 			Run("click 22 25", "press Move", "click 23 25");

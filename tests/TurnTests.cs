@@ -22,10 +22,7 @@ namespace Tests
 		[Fact]
 		public void InfantryCapturesACityOverTwoTurns()
 		{
-			StartLevel("Meadow Duel", dev: true);
-			Run("press Team", "press Neutral", "press Buildings", "press City", "click 22 25", "press Construction Off",
-				"click 21 25", "click 22 25", "press Capture");
-			Building city = CellAt(22, 25).GetBuilding();
+			Building city = StartCapturingACity();
 			Assert.Equal(100f, city.GetCaptureResistance());
 			Wait(3);
 			Assert.Contains("\n10\n", Run("screen"));
