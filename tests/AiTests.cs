@@ -13,14 +13,19 @@ namespace Tests
 		[Fact]
 		public void AiTestingListsValidationsDrawsScoresAndRunsTheBestAction()
 		{
+			// Blue cities: (30, 25) in reach of the blue infantry this turn, (23, 25) days away.
 			StartLevel("Meadow Duel", dev: true);
+			Run("press Team", "press Team Blue", "press Buildings", "press City", "click 30 25", "click 23 25", "press Construction Off");
 			string screen = Run("press AI Testing", "click 29 25", "screen");
 			Assert.Contains("[x] SimpleMoveValidation\n[ ] AttackUnitValidation\n[ ] CaptureBuildingValidation\n[ ] TransporterPassengerValidation\n", screen);
 			Run("press CaptureBuildingValidation");
 			Assert.NotEmpty(StageManager.Instance.uiManager.CellLabelCanvas.GetComponentsInChildren<UnityEngine.UI.Text>());
+			// Weakened, it heads for the near city.
+			CellAt(29, 25).GetUnit().ReduceEnergy(60);
 			Run("click 29 25");
 			Assert.False(CellAt(29, 25).HasUnit());
-			Assert.Contains(StageManager.Instance.hexGrid.GetCells(), c => c.HasUnit() && c.GetUnit().GetTeam().GetTeamType().GetName() == "Team Blue" && !c.GetUnit().IsActive());
+			Assert.Equal("Team Blue", CellAt(30, 25).GetUnit().GetTeam().GetTeamType().GetName());
+			Assert.False(CellAt(30, 25).GetUnit().IsActive());
 		}
 
 		[Fact]

@@ -55,6 +55,13 @@ namespace Tests
 			float yaw = camera.eulerAngles.y;
 			Run("drag middle 1 0");
 			Assert.Equal(5f, (camera.eulerAngles.y - yaw + 360) % 360, 1);
+
+			// Panned off the map, the screen centre meets nothing: a tilt keeps the view, not turns to the origin.
+			Run("drag right 60 0");
+			Host.MousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+			Vector3 forward = camera.forward;
+			Run("drag middle 0 1");
+			Assert.True(Vector3.Dot(forward, camera.forward) > 0.98f);
 		}
 
 		[Fact]

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Threading.Tasks;
+using UnityEngine;
 using Warlord.Units;
 using Xunit;
 
@@ -22,6 +24,21 @@ namespace Tests
 			// A spent unit is not selected again: the click opens the menu, the next closes it.
 			Run("click 24 25", "click 24 25", "click 23 25");
 			Assert.True(CellAt(24, 25).HasUnit());
+		}
+
+		[Fact]
+		public async Task AirUnitCrossesHarboursAtNoCostAndLandsWithoutItsFlightEffect()
+		{
+			StartLevel("Meadow Duel", dev: true);
+			Run("press Team", "press Team Red", "press Buildings", "press Airport", "click 22 26", "press Harbor", "click 23 26", "click 24 26",
+				"press Construction Off", "click 22 26", "press TransportHelicopter");
+			// Both harbours keep the full 100: the path back from the second must not swing between them.
+			Task move = Task.Run(() => Run("click 22 26", "click 24 26"));
+			Assert.Same(move, await Task.WhenAny(move, Task.Delay(TimeSpan.FromSeconds(30))));
+			Unit helicopter = CellAt(24, 26).GetUnit();
+			Assert.Single(helicopter.GetComponentsInChildren<Transform>(), t => t.name.StartsWith("AirplaneMoveDust"));
+			Wait(3);
+			Assert.DoesNotContain(helicopter.GetComponentsInChildren<Transform>(), t => t.name.StartsWith("AirplaneMoveDust"));
 		}
 
 		[Fact]

@@ -91,8 +91,10 @@ namespace Warlord.ActionSelections
 
                 if (gameOverDeterminationService.GameIsOver(inputAtm.GetCurrentDayNumber()))
                 {
+                    CallbackManager.Instance.SetDamageLabels(new Dictionary<Transform, int>());
                     inputAtm.SetState(InputStateType.OnGameFinish);
-                    // Returning here leaves the damage labels in place when the game ends.
+                    // Returning here skips the reset below, so the game-finish state is not
+                    // overwritten by the empty selection.
                     return;
                 }
             }

@@ -81,6 +81,7 @@ namespace Warlord.ActionSelections {
 
                 GameOverDeterminationService gameOverDeterminationService = new GameOverDeterminationService(inputAtm.GetCells(), inputAtm.GetTeams());
                 if (gameOverDeterminationService.GameIsOver(inputAtm.GetCurrentDayNumber())) {
+                    CallbackManager.Instance.SetDamageLabels(new Dictionary<Transform, int>());
                     inputAtm.SetState(InputStateType.OnGameFinish);
                     // Returning here skips the reset below, so the game-finish state is not
                     // overwritten by the empty selection.

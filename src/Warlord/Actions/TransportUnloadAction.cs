@@ -155,9 +155,9 @@ namespace Warlord.Actions
 
         private List<Cell> GetUnloadLocations()
         {
-            // Neighbors of the target that are empty (or the transporter's start cell) and not
-            // water.
-            var unload = cellToUnloadTo.GetNeighbors().Where(c => (!c.HasUnit() || c == cellWithUnit) && !c.CellType.IsWater()).ToList();
+            // Neighbors of the action cell that are empty (or the transporter's start cell) and
+            // not water.
+            var unload = cellToMakeTheAction.GetNeighbors().Where(c => (!c.HasUnit() || c == cellWithUnit) && !c.CellType.IsWater()).ToList();
             return unload;
         }
     }

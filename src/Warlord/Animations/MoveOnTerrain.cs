@@ -94,11 +94,11 @@ namespace Warlord.Animations
                 switch (this.unitType.GetMovementType())
                 {
                     case MovementType.LAND:
-                        // Only land moves created the dust, so only land moves stop it; the
-                        // airplane effect stays attached to the unit.
+                        // Only land moves created the dust, so only land moves stop it.
                         this.vehicleMoveDust.Stop();
                         break;
                     case MovementType.AIR:
+                        Destroy(this.airplaneMovement);
                         break;
                     case MovementType.WATER: break;
                     default: break;

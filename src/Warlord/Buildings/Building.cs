@@ -73,10 +73,11 @@ namespace Warlord.Buildings
         /// <param name="unit"></param>
         public bool Capture(Unit unit)
         {
-            // A failed check is only logged, and the capture still goes ahead.
+            // A failed check is logged, and the building stays as it is.
             if (!CanBeCaptured(unit))
             {
                 Debug.LogError("error capturing building");
+                return false;
             }
 
             // The label is given the old and new resistance before the field changes. For example,

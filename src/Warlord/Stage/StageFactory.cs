@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using Warlord.Buildings;
 using Warlord.Cells;
+using Warlord.Extensions;
 using Warlord.Hex;
 using Warlord.Teams;
 using Warlord.Units;
@@ -90,6 +91,8 @@ namespace Warlord.Stage
 			catch (Exception e)
 			{
 				Debug.LogError("ERROR loading level " + e.Message + " " + e.InnerException + " " + e.StackTrace);
+				// Cells made before the failure go, with their buildings and units.
+				cellsContainer.DestroyAllChildren();
 				// Any load or parse failure gives null, which callers treat as a cue to build the
 				// default stage.
 				return null;

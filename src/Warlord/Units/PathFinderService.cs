@@ -34,7 +34,8 @@ namespace Warlord.Units
 
         /// <summary>
         /// Returns null for unreachable targets; otherwise walks back from the target along the
-        /// neighbour with the most remaining power.
+        /// neighbour with the most remaining power that is not on the path yet (a move that costs
+        /// nothing leaves two neighbours with the same power).
         /// </summary>
         public List<Cell> GetPath(Cell from, Cell to, PathFinderMap pathFinderMap)
         {
@@ -49,7 +50,7 @@ namespace Warlord.Units
             while (pathCurrent != from)
             {
                 pathImReversedOrder.Add(pathCurrent);
-                pathCurrent = pathCurrent.Neighbors.Where(c => c != null).OrderByDescending(c => pathFinderMap.GetRemainingPower(c)).First();
+                pathCurrent = pathCurrent.Neighbors.Where(c => c != null && !pathImReversedOrder.Contains(c)).OrderByDescending(c => pathFinderMap.GetRemainingPower(c)).First();
             }
 
             pathImReversedOrder.Add(from);

@@ -7,7 +7,7 @@ namespace Warlord.UserInterface
 {
 	public class BuyUnitPanelSpriteRenderer : MonoBehaviour
 	{
-		private bool testing = true;
+		private bool testing = false;
 		private Dictionary<IUnitType, Sprite> spriteByUnitType;
 		private Camera cam;
 		private IUnitType currentUnitType;
@@ -67,6 +67,9 @@ namespace Warlord.UserInterface
 				}
 			}
 
+			// The sprites hold their own copies, so the render texture is no longer needed.
+			cam.targetTexture = null;
+			Destroy(rt);
 			return spriteByUnitType;
 		}
 

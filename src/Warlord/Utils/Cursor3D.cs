@@ -107,8 +107,11 @@ namespace Warlord.Utils
 
                 if (Input.GetAxis("Mouse Y") != 0.0f)
                 {
-                    // Update raycast.
-                    Physics.Raycast(Camera.main.ScreenPointToRay(new Vector2(Screen.width / 2, Screen.height / 2)), out this.raycastHit, Mathf.Infinity);
+                    // Update raycast; on a miss the cursor point found above is kept.
+                    if (Physics.Raycast(Camera.main.ScreenPointToRay(new Vector2(Screen.width / 2, Screen.height / 2)), out RaycastHit centreHit, Mathf.Infinity))
+                    {
+                        this.raycastHit = centreHit;
+                    }
 
                     Vector3 nextCameraPos = Camera.main.transform.position;
                     nextCameraPos.y += Input.GetAxis("Mouse Y") * -5.1f;

@@ -54,15 +54,15 @@ namespace Assets.Scripts.Utils
         private void Triangulate(Cell hexCell, Color color, float height)
         {
             Vector3 center = hexCell.transform.localPosition;
-            // The lift is applied to the centre and again to each corner, so with 0.01 everything
-            // ends up 0.02 above the cell.
+            // The lift is applied once to the centre and once to each corner, so with 0.01 the
+            // overlay lies flat 0.01 above the cell.
             center += Vector3.up * height;
             for (int i = 0; i < 6; i++)
             {
                 HexDirection direction = (HexDirection)i;
-                Vector3 newVertex1 = center + HexMetrics.GetFirstSolidCorner(direction);
+                Vector3 newVertex1 = hexCell.transform.localPosition + HexMetrics.GetFirstSolidCorner(direction);
                 newVertex1 += Vector3.up * height;
-                Vector3 newVertex2 = center + HexMetrics.GetSecondSolidCorner(direction);
+                Vector3 newVertex2 = hexCell.transform.localPosition + HexMetrics.GetSecondSolidCorner(direction);
                 newVertex2 += Vector3.up * height;
                 this.meshFactory.AddTriangle(center, newVertex1, newVertex2);
                 this.meshFactory.AddTriangleColor(color);

@@ -51,18 +51,18 @@ namespace Warlord.AI.Validations
                         if (path.Count > 1) {
                             if (pathFinderMap.CanBeReachedInOneTurn(cell))
                             {
-                                // Reachable this turn: scored by missing energy, so a unit at 40
-                                // energy scores 60.
+                                // Reachable this turn: scored by missing energy plus 200, so a unit
+                                // at 40 energy scores 260.
                                 validationResult.Add(
                                     cell,
                                     new MoveAction(path),
-                                    100 - cellWithUnit.GetUnit().GetEnergy()
+                                    100 - cellWithUnit.GetUnit().GetEnergy() + 200
                                 );
                             }
                             else 
                             {
-                                // Not reachable this turn: scored by remaining movement plus 200,
-                                // which is above the most the one-turn branch can give.
+                                // Not reachable this turn: scored by remaining movement (below zero
+                                // here) plus 200, which is below the least the one-turn branch gives.
                                 validationResult.Add(
                                     cell,
                                     new MoveAction(path),

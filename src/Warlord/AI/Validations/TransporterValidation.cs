@@ -88,9 +88,9 @@ namespace Warlord.AI.Validations
                 );
                 if (path.Count > 1)
                 {
-                    // Remaining movement is read at the passenger's cell, not the neighbor, plus
-                    // 100, e.g. 30 becomes 130, and 26 when not reachable this turn.
-                    var value = pathFinderMap.GetRemainingPower(pickupUnitCell) + 100;
+                    // Remaining movement at the neighbor plus 100, e.g. 30 becomes 130, and 26
+                    // when not reachable this turn.
+                    var value = pathFinderMap.GetRemainingPower(neighbor) + 100;
                     //lower value when it cant reach the cell this turn
                     value = pathFinderMap.CanBeReachedInOneTurn(neighbor) ? value : value * 0.2f;
                     result.Add(

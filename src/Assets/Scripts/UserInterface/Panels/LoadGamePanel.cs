@@ -35,16 +35,16 @@ namespace Assets.Scripts.UserInterface.Panels
             var totalDatas = GameFileIo.LoadSavefiles();
             // Lists only files whose path contains "autosave" or "slot"; the dictionary maps save
             // data to its path.
-            foreach (var totalData in totalDatas.Keys.Where(k => totalDatas[k].Contains("autosave") || totalDatas[k].Contains("slot")))
+            var saves = totalDatas.Keys.Where(k => totalDatas[k].Contains("autosave") || totalDatas[k].Contains("slot")).ToList();
+            foreach (var totalData in saves)
             {
                 var entry = Instantiate(EntryPrefab);
                 entry.transform.SetParent(transform);
                 entry.GetComponent<RectTransform>().localScale = Vector3.one;
                 entry.SetActive(true);
 
-                // Compares against the first key of the whole dictionary, not the first filtered
-                // entry, so if that key was filtered out no entry is selected.
-                if (totalData == totalDatas.First().Key && InputManager.Instance.isGamepadControl)
+                // The first listed save is selected for the gamepad.
+                if (totalData == saves.First() && InputManager.Instance.isGamepadControl)
                 {
                     EventSystem.current.SetSelectedGameObject(entry.gameObject);
                 }
