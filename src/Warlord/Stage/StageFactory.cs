@@ -36,7 +36,7 @@ namespace Warlord.Stage
 			var teamsWithUnset = new List<Team>();
 			// Slot 0 is always the unset, non-AI owner of neutral buildings, so the first playing
 			// team sits at index 1.
-			teamsWithUnset.Add(new Team(TeamTypeFactory.GetById(-1), 50000f, false));
+			teamsWithUnset.Add(new Team(TeamTypeFactory.GetById(TeamTypeId.Neutral), 50000f, false));
 
 			for (int i = 0; i < numberOfTeams; i++)
 			{

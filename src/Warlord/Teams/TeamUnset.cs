@@ -17,7 +17,7 @@ namespace Warlord.Teams
 
 		public int GetId()
 		{
-			return -1;
+			return TeamTypeId.Neutral;
 		}
 
 		public string GetName()

@@ -43,7 +43,7 @@ namespace Warlord.UserInterface
         [NonSerialized]
         [HideInInspector]
         public int PencilSize;
-        private int currentTeamTypeId = -1;
+        private int currentTeamTypeId = TeamTypeId.Neutral;
         /// <summary>
         /// Must run before any editor command is forwarded, since those calls dereference
         /// inputManager; it also prepares the buy panel's sprites, which GetUnitIcon later relies
@@ -200,7 +200,7 @@ namespace Warlord.UserInterface
         }
         public void ActivateEditBuildingState(int buildingTypeId)
         {
-            // Uses the team set by SetTeamId, or -1 if none has been chosen yet.
+            // Uses the team set by SetTeamId, or the neutral team if none has been chosen yet.
             this.inputManager.ActivateEditBuildingState(buildingTypeId, currentTeamTypeId);
         }
         public void ActivateEditStreetState()

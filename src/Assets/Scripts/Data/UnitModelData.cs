@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Warlord.Teams;
 
 namespace Assets.Scripts.Data {
     public class UnitModelData : MonoBehaviour {
@@ -13,7 +14,7 @@ namespace Assets.Scripts.Data {
         /// </summary>
         public Material GetMaterialByTeamId(int teamId) {
             switch (teamId) {
-                case -1:
+                case TeamTypeId.Neutral:
                     return NeutralMaterial;
                 case 0:
                     return RedMaterial;

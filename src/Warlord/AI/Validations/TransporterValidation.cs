@@ -3,6 +3,7 @@ using System.Linq;
 using Warlord.Actions;
 using Warlord.AI.Validations;
 using Warlord.Cells;
+using Warlord.Teams;
 using Warlord.Units;
 namespace Warlord.AI.Validations
 {
@@ -111,11 +112,11 @@ namespace Warlord.AI.Validations
             if (pathFinderMap.CanBeReachedInMultipleTurns(neighbor))
             {
                 // Farther from headquarters scores higher, plus 20 for a building that produces
-                // units and 30 when its owner team type id is -1, e.g. 10 + 20 + 30 = 60, or 48
+                // units and 30 when it is neutral, e.g. 10 + 20 + 30 = 60, or 48
                 // when not reachable this turn.
                 float distance = (building.DistanceTo(headquarter));
                 distance += building.GetBuilding().GetBuildingType().GetBuildableUnitTypes().Any() ? 20 : 0;
-                distance += building.GetBuilding().GetTeam().GetTeamTypeId() == -1 ? 30 : 0;
+                distance += building.GetBuilding().GetTeam().GetTeamTypeId() == TeamTypeId.Neutral ? 30 : 0;
                 //lower value when it cant reach the cell this turn
                 distance = pathFinderMap.CanBeReachedInOneTurn(neighbor) ? distance : distance * 0.8f;
                 if (pathFinderMap.CanBeReachedInOneTurn(neighbor))

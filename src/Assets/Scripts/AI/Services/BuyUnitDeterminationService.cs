@@ -137,9 +137,9 @@ namespace Assets.Scripts.AI.Services
                     return 0.7f;
                 }
 
-                // Counts buildings whose team type id is -1 and which give money per turn.
-                var idleHeadquarters = this.cells.Where(c => c.HasBuilding() && c.GetBuilding().GetTeam().GetTeamTypeId() == -1 && c.GetBuilding().GetBuildingType().GetAmountOfMoneyPerTurn() != 0).Count();
-                var enemyHeadquarters = this.cells.Where(c => c.HasBuilding() && c.GetBuilding().GetTeam().GetTeamTypeId() != -1 && c.HasBuilding() && c.GetBuilding().GetTeam() != this.team).Count();
+                // Counts buildings that are neutral and which give money per turn.
+                var idleHeadquarters = this.cells.Where(c => c.HasBuilding() && c.GetBuilding().GetTeam().GetTeamTypeId() == TeamTypeId.Neutral && c.GetBuilding().GetBuildingType().GetAmountOfMoneyPerTurn() != 0).Count();
+                var enemyHeadquarters = this.cells.Where(c => c.HasBuilding() && c.GetBuilding().GetTeam().GetTeamTypeId() != TeamTypeId.Neutral && c.HasBuilding() && c.GetBuilding().GetTeam() != this.team).Count();
                 // For example 10 such buildings and 4 enemy buildings give 1.7 desired infantry;
                 // with 4 infantry the score is (1.7 - 4) / 5 = -0.46.
                 var desirableInfantries = (idleHeadquarters * 0.15f) + (enemyHeadquarters * 0.05f);

@@ -59,7 +59,7 @@ namespace Assets.Scripts.UserInterface.MainMenu
 		/// </summary>
 		private float LerpVolume(float vol)
 		{
-			return UnityEngine.Mathf.Lerp(-80f, 0f, UnityEngine.Mathf.Sin(vol * 3.1415927f * 0.5f));
+			return Mathf.Lerp(-80f, 0f, Mathf.Sin(vol * Mathf.PI * 0.5f));
 		}
 		private void SaveSettings()
 		{
