@@ -59,9 +59,9 @@ namespace Warlord
             return tutorialManager != null;
         }
 
-        public void PlaySound(string name, Transform position = null)
+        public void PlaySound(string name, Transform target = null)
         {
-            soundManager.PlaySound(name, position);
+            soundManager.PlaySound(name, target);
         }
 
         public void StopSound(string name)

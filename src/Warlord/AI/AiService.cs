@@ -45,13 +45,13 @@ namespace Warlord.AI
         /// </summary>
         public IEnumerator Process(Team team, System.Action onComplete)
         {
-            List<Cell> units = (unitProcessOrderService.GetProcessOrderedCellsWithUnits(cells, team));
+            List<Cell> cellsWithUnits = unitProcessOrderService.GetProcessOrderedCellsWithUnits(cells, team);
 
             yield return new WaitForSeconds(0.1f);
 
-            foreach (var unit in units)
+            foreach (var cellWithUnit in cellsWithUnits)
             {
-                var action = GetBestActionOrNull(unit);
+                var action = GetBestActionOrNull(cellWithUnit);
                 if (action != null)
                 {
                     action.Execute();
@@ -96,7 +96,7 @@ namespace Warlord.AI
             var repository = new AiServiceRepository(cells, weather, cellWithUnit.GetUnit().GetTeam());
             var validationFactory = new AiValidationFactory(repository);
 
-            var totalActionByCell = new Dictionary<IAction, float>();
+            var evaluationByAction = new Dictionary<IAction, float>();
 
             var validations = validationFactory.GetValidations(cellWithUnit.GetUnit().GetUnitType());
             foreach (var validation in validations)
@@ -107,13 +107,13 @@ namespace Warlord.AI
                 stopwatch.Stop();
                 // Dictionary.Add throws if an action equal to one already collected is returned
                 // again.
-                validationResult.EvaluationByAction.Keys.ToList().ForEach(a => { totalActionByCell.Add(a, validationResult.EvaluationByAction[a]); });
+                validationResult.EvaluationByAction.Keys.ToList().ForEach(a => { evaluationByAction.Add(a, validationResult.EvaluationByAction[a]); });
             }
 
-            if (totalActionByCell.Any())
+            if (evaluationByAction.Any())
             {
                 // OrderByDescending is stable, so on equal scores the first action collected wins.
-                var bestAction = totalActionByCell.OrderByDescending(d => d.Value).First().Key;
+                var bestAction = evaluationByAction.OrderByDescending(d => d.Value).First().Key;
                 return bestAction;
             }
 

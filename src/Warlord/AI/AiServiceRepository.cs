@@ -113,7 +113,7 @@ namespace Warlord.AI
             return result;
         }
 
-        public List<Cell> GetCellsWithTransportUnitOrderedByDistanceDesc(Team team, PathFinderMap map, IUnitType unitType)
+        public List<Cell> GetCellsWithTransportUnits(Team team, PathFinderMap map, IUnitType unitType)
         {
             // The carrier must list this exact unit type, have no passenger and a remaining power
             // of zero or more. Results keep the board order.

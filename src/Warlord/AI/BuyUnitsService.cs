@@ -26,12 +26,12 @@ namespace Warlord.AI
             var service = new BuyUnitDeterminationService(cells, team);
             foreach (Cell cell in idleBuildingsForUnits)
             {
-                IUnitType preferedUnitToBuy = service.GetUnitTypeToBuy(cell);
-                if (preferedUnitToBuy != null)
+                IUnitType preferredUnitToBuy = service.GetUnitTypeToBuy(cell);
+                if (preferredUnitToBuy != null)
                 {
-                    Unit.Create(cell, preferedUnitToBuy, team);
+                    Unit.Create(cell, preferredUnitToBuy, team);
                     // Money is taken after creation, and the next call sees the new balance.
-                    team.SpendMoney(preferedUnitToBuy.GetPrice());
+                    team.SpendMoney(preferredUnitToBuy.GetPrice());
                 }
             }
         }

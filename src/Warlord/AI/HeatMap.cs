@@ -65,10 +65,10 @@ namespace Warlord.AI
             return null;
         }
 
-        private bool PositionCauseCriticalDamage(Cell cellWithWideShotUnit)
+        private bool PositionCauseCriticalDamage(Cell cell)
         {
             // Strictly greater, so a heat of exactly 40 is not critical.
-            return heatByCell.ContainsKey(cellWithWideShotUnit) && heatByCell[cellWithWideShotUnit] > 40;
+            return heatByCell.ContainsKey(cell) && heatByCell[cell] > 40;
         }
 
         /// <summary>

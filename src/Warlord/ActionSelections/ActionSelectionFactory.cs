@@ -35,10 +35,10 @@ namespace Warlord.ActionSelections
 
             // Each check reads cellWithUnit's unit, so the source cell must hold a unit before
             // this runs.
-            List<IActionSelection> validActionsSelections =
-                actionSelections.Where(ass => ass.CanBeExecuted()).ToList();
+            List<IActionSelection> validActionSelections =
+                actionSelections.Where(actionSelection => actionSelection.CanBeExecuted()).ToList();
 
-            return validActionsSelections;
+            return validActionSelections;
         }
     }
 }

@@ -56,15 +56,15 @@ namespace Warlord.ActionSelections
         public void Execute(InputATM inputAtm)
         {
             List<Cell> attackableCells = GetAttackableCells();
-            Dictionary<Transform, int> valuesByCell = new Dictionary<Transform, int>();
+            Dictionary<Transform, int> damageByTransform = new Dictionary<Transform, int>();
             foreach (Cell cell in attackableCells)
             {
                 CombatResult combatResult = CombatCharacteristics.GetCombatResult(
                     inputAtm.GetWeather(),
                     cellToMakeTheAction, cellWithUnit.GetUnit(), cell, cell.GetUnit());
-                valuesByCell.Add(cell.transform, Mathf.RoundToInt(combatResult.DamageToDefendingUnit));
+                damageByTransform.Add(cell.transform, Mathf.RoundToInt(combatResult.DamageToDefendingUnit));
             }
-            CallbackManager.Instance.SetDamageLabels(valuesByCell);
+            CallbackManager.Instance.SetDamageLabels(damageByTransform);
 
             IInputState inputState = inputStateFactory.GetOnChooseCellState(attackableCells, Color.red, OnChooseCell);
 

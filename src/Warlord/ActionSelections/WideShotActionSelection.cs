@@ -54,14 +54,14 @@ namespace Warlord.ActionSelections {
             // Every target gets a predicted damage label before the player chooses, so each combat
             // result is computed once here.
             List<Cell> attackableCells = GetAttackableCells();
-            Dictionary<Transform, int> results = new Dictionary<Transform, int>();
+            Dictionary<Transform, int> damageByTransform = new Dictionary<Transform, int>();
             foreach (Cell cell in attackableCells) {
                 CombatResult combatResult = CombatCharacteristics.GetCombatResult(inputAtm.GetWeather(), cellToMakeTheAction, cellWithUnit.GetUnit(), cell, cell.GetUnit());
                 // Damage is rounded for display; for example 4.6 shows as 5 and 4.4 as 4.
-                results.Add(cell.transform, Mathf.RoundToInt(combatResult.DamageToDefendingUnit));
+                damageByTransform.Add(cell.transform, Mathf.RoundToInt(combatResult.DamageToDefendingUnit));
             }
 
-            CallbackManager.Instance.SetDamageLabels(results);
+            CallbackManager.Instance.SetDamageLabels(damageByTransform);
             
             // Only the attackable cells can be chosen, highlighted in red; the choice comes back
             // through OnChooseCell.

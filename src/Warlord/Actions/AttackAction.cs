@@ -169,8 +169,8 @@ namespace Warlord.Actions {
             // playing.
             yield return new WaitForSeconds(waitTime);
 
-            IAttackAnimation counterAtackAnimation = this.attackAnimationFactory.GetAttackAnimation(() => this.UpdateUiAndDestroyAttacker(), defenderCell, attackerCell, defender, attacker);
-            counterAtackAnimation.KickOff();
+            IAttackAnimation counterAttackAnimation = this.attackAnimationFactory.GetAttackAnimation(() => this.UpdateUiAndDestroyAttacker(), defenderCell, attackerCell, defender, attacker);
+            counterAttackAnimation.KickOff();
         }
 
         private void UpdateUiAndDestroyAttacker () {

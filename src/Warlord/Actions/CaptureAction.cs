@@ -23,14 +23,14 @@ namespace Warlord.Actions {
 
         private MoveAction moveAction;
 
-        private System.Action OnUpdateHud;
+        private System.Action onUpdateHud;
 
         private bool isCaptured;
 
         public CaptureAction(Weather weather, Cell cellWithUnit, Cell cellToMakeTheAction, System.Action onUpdateHud) {
             this.cellWithUnit = cellWithUnit;
             this.cellToMakeTheAction = cellToMakeTheAction;
-            this.OnUpdateHud = onUpdateHud;
+            this.onUpdateHud = onUpdateHud;
 
             this.unit = cellWithUnit.GetUnit();
             this.building = cellToMakeTheAction.GetBuilding();
@@ -66,7 +66,7 @@ namespace Warlord.Actions {
             unit.Deactivate();
 
             if (isCaptured) {
-                if (OnUpdateHud != null) OnUpdateHud();
+                if (onUpdateHud != null) onUpdateHud();
                 CallbackManager.Instance.UpdateTutorial(TutorialManager.TutorialUserAction.BuildingCaptured);
             } else {
                 CallbackManager.Instance.UpdateTutorial(TutorialManager.TutorialUserAction.BuildingCapturing);

@@ -27,7 +27,7 @@ namespace Warlord.Buildings
             
             // The keys are class names. A second type with the same name would make ToDictionary
             // throw during static initialization.
-            BuildingTypeByName = BuildingTypes.ToDictionary(ct => ct.GetName(), ct => ct);
+            BuildingTypeByName = BuildingTypes.ToDictionary(bt => bt.GetName(), bt => bt);
         }
 
         public static IBuildingType GetByName(string name)

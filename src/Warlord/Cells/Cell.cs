@@ -79,9 +79,9 @@ namespace Warlord.Cells
 
             // The holder object is parented to this cell, but Building.Instantiate then parents it
             // to this cell's parent.
-            var tempBuildingObject = new GameObject(buildingType.GetType().Name);
-            tempBuildingObject.transform.SetParent(transform, false);
-            building = tempBuildingObject.AddComponent<Building>();
+            var buildingObject = new GameObject(buildingType.GetType().Name);
+            buildingObject.transform.SetParent(transform, false);
+            building = buildingObject.AddComponent<Building>();
             building.Instantiate(transform, buildingType, team);
         }
 
@@ -184,11 +184,11 @@ namespace Warlord.Cells
         public List<Cell> GetCellsWithinDistance(Cell cell, int distance)
         {
             Dictionary<Cell, int> distanceByCell = new Dictionary<Cell, int>();
-            Bla(distanceByCell, cell, distance);
+            AddCellsWithinDistance(distanceByCell, cell, distance);
             return distanceByCell.Keys.ToList();
         }
 
-        void Bla(Dictionary<Cell, int> distanceByCell, Cell cell, int distance)
+        void AddCellsWithinDistance(Dictionary<Cell, int> distanceByCell, Cell cell, int distance)
         {
             // The budget runs out one step beyond the limit, so cells reached with a remaining
             // budget of 0 are still included.
@@ -215,7 +215,7 @@ namespace Warlord.Cells
 
             foreach (Cell c in cell.GetNeighbors())
             {
-                Bla(distanceByCell, c, distance - 1);
+                AddCellsWithinDistance(distanceByCell, c, distance - 1);
             }
         }
     }

@@ -24,7 +24,7 @@ namespace Warlord.Control {
                 this.cell = cell;
                 List<IUnitType> unitTypes = cell.GetBuilding().GetBuildingType().GetBuildableUnitTypes().ToList();
                 CallbackManager.Instance.OnChooseUnitToBuyRequest(cell.transform.position, inputAtm.GetCurrentTeam(), unitTypes, x => {
-                    ProcessChoosenUnit(x);
+                    ProcessChosenUnit(x);
                 });
             }
             else {
@@ -34,7 +34,7 @@ namespace Warlord.Control {
             }
         }
 
-        public void ProcessChoosenUnit(int unitTypeId) {
+        public void ProcessChosenUnit(int unitTypeId) {
             // Re-filters by the building team's current money, so a unit that is listed but
             // unaffordable is silently refused here.
             List<IUnitType> unitTypes = cell.GetBuilding().GetBuildingType().GetBuildableUnitTypes().Where(ut => ut.GetPrice() <= cell.GetBuilding().GetTeam().GetMoney()).ToList();

@@ -90,8 +90,8 @@ namespace Warlord.Control {
                 var unitsAttackableCellsService = new UnitsAttackableCellsService();
                 // Hovering shows in red the cells the hovered unit could attack under the current
                 // weather.
-                var dic = unitsAttackableCellsService.GetAllAttackableCells(inputATM.GetWeather(), cell).ToDictionary(c => c, c => Color.red);
-                CallbackManager.Instance.Visualize(dic);
+                var colorByCell = unitsAttackableCellsService.GetAllAttackableCells(inputATM.GetWeather(), cell).ToDictionary(c => c, c => Color.red);
+                CallbackManager.Instance.Visualize(colorByCell);
             }
             else {
                 CleanUp();

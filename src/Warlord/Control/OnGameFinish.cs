@@ -19,9 +19,9 @@ namespace Warlord.Control {
 
         public void Activate() {
             var gameOverService = new GameOverDeterminationService(inputAtm.GetCells(), inputAtm.GetTeams());
-            var loosingTeam = gameOverService.GetLoosingTeam();
+            var losingTeam = gameOverService.GetLosingTeam();
             // Assumes two teams; First throws if every team equals the losing team.
-            var winningTeam = inputAtm.GetTeams().Where(t => t != loosingTeam).First();
+            var winningTeam = inputAtm.GetTeams().Where(t => t != losingTeam).First();
 
             CallbackManager.Instance.OnShowNextTurnRequest(winningTeam.GetTeamType().GetName() + " wins!", () => {
             });

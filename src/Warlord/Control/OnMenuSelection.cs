@@ -34,11 +34,11 @@ namespace Warlord.Control {
             actions.Add(new EmptyActionSelection("End Turn"));
 
             CallbackManager.Instance.OnChooseActionRequest(cell.transform.position, actions, x => {
-                OnChoosenAction(x);
+                OnChosenAction(x);
             });
         }
 
-        public void OnChoosenAction(IActionSelection action) {
+        public void OnChosenAction(IActionSelection action) {
             // Actions are matched by their UI label, so these strings must equal the labels built
             // above.
             switch (action.GetUiName()) {

@@ -27,9 +27,9 @@ namespace Warlord.Control {
                 startCell = cell;
 
                 var map = new PathFinderMap(inputATM.GetWeather(), cell);
-                var attackableCells = map.GetCellsThatCanBeMovedTo();
-                var dict = attackableCells.Keys.ToDictionary(c => c, c => Color.green);
-                CallbackManager.Instance.Visualize(dict);
+                var reachableCells = map.GetCellsThatCanBeMovedTo();
+                var colorByCell = reachableCells.Keys.ToDictionary(c => c, c => Color.green);
+                CallbackManager.Instance.Visualize(colorByCell);
             }
             else {
                 toCell = cell;
@@ -43,11 +43,11 @@ namespace Warlord.Control {
                     // A plain move with no alternatives is executed at once, without opening a
                     // menu.
                     if (actions.Count == 1 && actions.First().GetType() == typeof(MoveActionSelection)) {
-                        OnChoosenAction(actions.First());
+                        OnChosenAction(actions.First());
                     }
                     else {
                         CallbackManager.Instance.OnChooseActionRequest(cell.transform.position, actions, x => {
-                            OnChoosenAction(x);
+                            OnChosenAction(x);
                         });
                     }
                 }
@@ -57,7 +57,7 @@ namespace Warlord.Control {
             }
         }
 
-        public void OnChoosenAction(IActionSelection actionSelection) {
+        public void OnChosenAction(IActionSelection actionSelection) {
             actionSelection.Execute(inputATM);
 
         }

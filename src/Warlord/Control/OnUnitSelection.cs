@@ -38,16 +38,16 @@ namespace Warlord.Control {
             if (actions.Count == 1) {
                 CallbackManager.Instance.PlaySound("ClickOnCell");
 
-                OnChoosenAction(actions.First());
+                OnChosenAction(actions.First());
             }
             else {
                 CallbackManager.Instance.OnChooseActionRequest(cell.transform.position, actions, x => {
-                    OnChoosenAction(x);
+                    OnChosenAction(x);
                 });
             }
         }
 
-        public void OnChoosenAction(IActionSelection actionSelection) {
+        public void OnChosenAction(IActionSelection actionSelection) {
             actionSelection.Execute(inputATM);
         }
 

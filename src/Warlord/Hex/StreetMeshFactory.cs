@@ -10,12 +10,12 @@ namespace Warlord.Hex
     /// </summary>
     public class StreetMeshFactory
     {
-        private MeshFactory streetMeshFactory;
+        private MeshFactory meshFactory;
         private static readonly Color streetColor = Color.blue;
 
         public StreetMeshFactory()
         {
-            streetMeshFactory = new MeshFactory();
+            meshFactory = new MeshFactory();
         }
 
         public Mesh CreateMesh(List<Cell> hexCells)
@@ -27,14 +27,14 @@ namespace Warlord.Hex
         {
             // Init is called first so each CreateMesh starts from an empty buffer; without it
             // triangles from the previous call would be kept.
-            streetMeshFactory.Init();
+            meshFactory.Init();
 
             foreach (Cell cell in hexCells)
             {
                 Triangulate(cell);
             }
 
-            Mesh mesh = streetMeshFactory.GetMesh();
+            Mesh mesh = meshFactory.GetMesh();
 
             return mesh;
         }
@@ -78,56 +78,56 @@ namespace Warlord.Hex
                         // direction pass draws the other half.
                         if (!hexCell.Neighbors[(int)direction.Next()].HasStreet()) // only has street to the one side
                         {
-                            streetMeshFactory.AddUvTriangle(
+                            meshFactory.AddUvTriangle(
                                 center, center + HexMetrics.GetStreetMiddleCorner(direction), center + HexMetrics.GetStreetMiddleCorner(direction.Next()),
                                 left, leftTop, rightMiddle);
-                            streetMeshFactory.AddTriangleColor(streetColor);
+                            meshFactory.AddTriangleColor(streetColor);
                             // With two neighbors in a row having no street, this pass also fills
                             // the first half of the following wedge, so the filled gap is split
                             // between passes without overlap.
                             if (!hexCell.Neighbors[(int)direction.Next().Next()].HasStreet())
                             {
-                                streetMeshFactory.AddUvTriangle(
+                                meshFactory.AddUvTriangle(
                                     center, center + HexMetrics.GetStreetMiddleCorner(direction.Next()), center + (HexMetrics.GetStreetMiddleCorner(direction.Next()) +
                                         HexMetrics.GetStreetMiddleCorner(direction.Next().Next())) * 0.5f,
                                     left, rightMiddle, new Vector2(1f, 0f));
-                                streetMeshFactory.AddTriangleColor(streetColor);
+                                meshFactory.AddTriangleColor(streetColor);
                             }
                         }
                         else
                         {
-                            streetMeshFactory.AddUvTriangle(
+                            meshFactory.AddUvTriangle(
                                 center, center + HexMetrics.GetStreetMiddleCorner(direction), center + (HexMetrics.GetStreetMiddleCorner(direction) +
                                     HexMetrics.GetStreetMiddleCorner(direction.Next())) * 0.5f,
                                 left, leftTop, leftTop + (rightMiddle - leftTop) * 0.5f);
-                            streetMeshFactory.AddTriangleColor(streetColor);
+                            meshFactory.AddTriangleColor(streetColor);
                         }
 
                         // Mirrors the block above on the previous side, using Previous in place of
                         // Next and flipped UVs.
                         if (!hexCell.Neighbors[(int)direction.Previous()].HasStreet())
                         {
-                            streetMeshFactory.AddUvTriangle(
+                            meshFactory.AddUvTriangle(
                                 center, center + HexMetrics.GetStreetMiddleCorner(direction.Previous()), center + HexMetrics.GetStreetMiddleCorner(direction),
                                 left, leftMiddle, leftTop);
-                            streetMeshFactory.AddTriangleColor(streetColor);
+                            meshFactory.AddTriangleColor(streetColor);
 
                             if (!hexCell.Neighbors[(int)direction.Previous().Previous()].HasStreet())
                             {
-                                streetMeshFactory.AddUvTriangle(
+                                meshFactory.AddUvTriangle(
                                     center, center + (HexMetrics.GetStreetMiddleCorner(direction.Previous()) + HexMetrics.GetStreetMiddleCorner(direction.Previous().Previous()))
                                         * 0.5f, center + HexMetrics.GetStreetMiddleCorner(direction.Previous()),
                                     left, new Vector2(0f, 0f), leftMiddle);
-                                streetMeshFactory.AddTriangleColor(streetColor);
+                                meshFactory.AddTriangleColor(streetColor);
                             }
                         }
                         else
                         {
-                            streetMeshFactory.AddUvTriangle(
+                            meshFactory.AddUvTriangle(
                                 center, center + (HexMetrics.GetStreetMiddleCorner(direction) + HexMetrics.GetStreetMiddleCorner(direction.Previous())) * 0.5f,
                                 center + HexMetrics.GetStreetMiddleCorner(direction),
                                 left, leftTop + (rightMiddle - leftTop) * 0.5f, leftTop);
-                            streetMeshFactory.AddTriangleColor(streetColor);
+                            meshFactory.AddTriangleColor(streetColor);
                         }
                     }
 
@@ -137,50 +137,50 @@ namespace Warlord.Hex
                     if (!hexCell.Neighbors[(int)direction].HasStreet() && !hexCell.Neighbors[(int)direction.Next()].HasStreet()
                                                                        && !hexCell.Neighbors[(int)direction.Next().Next()].HasStreet())
                     {
-                        streetMeshFactory.AddUvTriangle(
+                        meshFactory.AddUvTriangle(
                             center, center + (HexMetrics.GetStreetMiddleCorner(direction) + HexMetrics.GetStreetMiddleCorner(direction.Next())) * 0.5f,
                             center + (HexMetrics.GetStreetMiddleCorner(direction.Next()) + HexMetrics.GetStreetMiddleCorner(direction.Next().Next())) * 0.5f,
                             left, new Vector2(1f, 0f), rightMiddle);
-                        streetMeshFactory.AddTriangleColor(streetColor);
+                        meshFactory.AddTriangleColor(streetColor);
                     }
 
                     // first street tile
                     if (hexCell.Neighbors[(int)direction].HasStreet())
                     {
-                        streetMeshFactory.AddUvTriangle(
+                        meshFactory.AddUvTriangle(
                             v1, v2, center + HexMetrics.GetStreetMiddleCorner(direction),
                             leftBottom, rightBottom, leftTop);
-                        streetMeshFactory.AddTriangleColor(streetColor);
+                        meshFactory.AddTriangleColor(streetColor);
 
                         if (!hexCell.Neighbors[(int)direction.Next()].HasStreet())
                         {
-                            streetMeshFactory.AddUvTriangle(
+                            meshFactory.AddUvTriangle(
                                 v2, center + HexMetrics.GetStreetMiddleCorner(direction.Next()), center + HexMetrics.GetStreetMiddleCorner(direction),
                                 new Vector2(1f, h + h * 0.5f), rightMiddle, leftTop);
-                            streetMeshFactory.AddTriangleColor(streetColor);
+                            meshFactory.AddTriangleColor(streetColor);
                         }
                         else
                         {
-                            streetMeshFactory.AddUvTriangle(
+                            meshFactory.AddUvTriangle(
                                 v2, center + (HexMetrics.GetStreetMiddleCorner(direction) + HexMetrics.GetStreetMiddleCorner(direction.Next())) * 0.5f,
                                 center + HexMetrics.GetStreetMiddleCorner(direction), new Vector2(1f, h + h * 0.5f), leftTop + (rightMiddle - leftTop) * 0.5f, leftTop);
-                            streetMeshFactory.AddTriangleColor(streetColor);
+                            meshFactory.AddTriangleColor(streetColor);
                         }
 
                         if (!hexCell.Neighbors[(int)direction.Previous()].HasStreet())
                         {
-                            streetMeshFactory.AddUvTriangle(
+                            meshFactory.AddUvTriangle(
                                 v1, center + HexMetrics.GetStreetMiddleCorner(direction), center + HexMetrics.GetStreetMiddleCorner(direction.Previous()),
                                 new Vector2(0f, h + h * 0.5f), leftTop, leftMiddle);
-                            streetMeshFactory.AddTriangleColor(streetColor);
+                            meshFactory.AddTriangleColor(streetColor);
                         }
                         else
                         {
-                            streetMeshFactory.AddUvTriangle(
+                            meshFactory.AddUvTriangle(
                                 v1, center + HexMetrics.GetStreetMiddleCorner(direction), center + (HexMetrics.GetStreetMiddleCorner(direction) +
                                                                                                   HexMetrics.GetStreetMiddleCorner(direction.Previous())) * 0.5f,
                                 new Vector2(1f, h + h * 0.5f), leftTop, leftTop + (rightMiddle - leftTop) * 0.5f);
-                            streetMeshFactory.AddTriangleColor(streetColor);
+                            meshFactory.AddTriangleColor(streetColor);
                         }
                     }
                 }
@@ -202,19 +202,19 @@ namespace Warlord.Hex
             {
                 // Moves the far side to the neighbor's height so the quad slopes to meet it; v1.y
                 // is treated as this cell's height.
-                Vector3 destroymod = new Vector3(0f, neighbor.CellType.GetHeight() - v1.y, 0f);
-                Vector3 v3 = v1 + bridge + destroymod;
-                Vector3 v4 = v2 + bridge + destroymod;
+                Vector3 heightOffset = new Vector3(0f, neighbor.CellType.GetHeight() - v1.y, 0f);
+                Vector3 v3 = v1 + bridge + heightOffset;
+                Vector3 v4 = v2 + bridge + heightOffset;
 
                 #region StreetPart
                 if (hexCell.HasStreet())
                 {
                     if (neighbor.HasStreet())
                     {
-                        streetMeshFactory.AddUvQuad(
+                        meshFactory.AddUvQuad(
                             v1, v2, v3, v4,
                             new Vector2(0f, 1.3f), new Vector2(1f, 1.3f), new Vector2(0f, 2f), new Vector2(1f, 2f));
-                        streetMeshFactory.AddQuadColor(streetColor, streetColor);
+                        meshFactory.AddQuadColor(streetColor, streetColor);
                     }
                 }
                 #endregion

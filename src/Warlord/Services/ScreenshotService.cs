@@ -61,11 +61,11 @@ namespace Warlord.Services
         {
             // ReadPixels reads from the active RenderTexture, so that is swapped in and then
             // restored for other rendering.
-            var old_rt = RenderTexture.active;
+            var previousActiveTexture = RenderTexture.active;
             RenderTexture.active = renderTexture;
             Texture2D screenshotTexture = new Texture2D(renderTexture.width, renderTexture.height);
             screenshotTexture.ReadPixels(new Rect(0, 0, renderTexture.width, renderTexture.height), 0, 0);
-            RenderTexture.active = old_rt;
+            RenderTexture.active = previousActiveTexture;
             bytes = screenshotTexture.EncodeToJPG(60);
             Destroy(screenshotTexture);
         }

@@ -10,22 +10,22 @@ namespace Warlord.Stage
 		private void Start()
 		{
 			audioSourceByName = new Dictionary<string, AudioSource>();
-			foreach (var a in GetComponentsInChildren<AudioSource>())
+			foreach (var audioSource in GetComponentsInChildren<AudioSource>())
 			{
 				// Sources are keyed by their game object's name, so two child sources with the
 				// same name make Add throw and abort Start.
-				audioSourceByName.Add(a.gameObject.name, a);
+				audioSourceByName.Add(audioSource.gameObject.name, audioSource);
 			}
 		}
 
-		public void PlaySound(string name, Transform position = null)
+		public void PlaySound(string name, Transform target = null)
 		{
 			// An unknown name is only logged; the call never throws.
 			if (audioSourceByName.ContainsKey(name))
 			{
 				// Without a transform the source is moved to the local origin, not left where it
 				// last played.
-				var localPosition = position != null ? position.position : Vector3.zero;
+				var localPosition = target != null ? target.position : Vector3.zero;
 				audioSourceByName[name].transform.localPosition = localPosition;
 				audioSourceByName[name].Play();
 			}

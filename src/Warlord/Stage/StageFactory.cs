@@ -187,15 +187,15 @@ namespace Warlord.Stage
 
 		private Cell CreateHexCell(int x, int z, ICellType cellType, bool hasStreet)
 		{
-			var cellContainer = new GameObject();
-			cellContainer.transform.SetParent(cellsContainer.transform);
+			var cellObject = new GameObject();
+			cellObject.transform.SetParent(cellsContainer.transform);
 
-			var cell = cellContainer.AddComponent<Cell>();
+			var cell = cellObject.AddComponent<Cell>();
 			cell.Instantiate(cellType, hasStreet);
 
 			// Odd rows are shifted by one inner radius so the hexes interlock.
-			var distFromMiddle = (Math.Abs(z) % 2) * HexMetrics.InnerRadius;
-			cell.transform.localPosition = new Vector3(x * HexMetrics.InnerRadius * 2f + distFromMiddle, cellType.GetHeight(), z * HexMetrics.OuterRadius * 1.5f);
+			var oddRowOffset = (Math.Abs(z) % 2) * HexMetrics.InnerRadius;
+			cell.transform.localPosition = new Vector3(x * HexMetrics.InnerRadius * 2f + oddRowOffset, cellType.GetHeight(), z * HexMetrics.OuterRadius * 1.5f);
 
 			cell.HexCoordinates = HexCoordinates.FromOffsetCoordinates(x, z);
 

@@ -35,7 +35,7 @@ namespace Warlord.Units
 
             // Replaces the empty dictionary made above with the factory's shared static
             // dictionary.
-            remainingPowerByCell = pathFinderMapFactory.GetremainingPowerByCell();
+            remainingPowerByCell = pathFinderMapFactory.GetRemainingPowerByCell();
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace Warlord.Units
         private readonly Weather weather;
         private readonly bool stopAtZero;
 
-        private readonly HashSet<Cell> hashSet;
+        private readonly HashSet<Cell> queuedCells;
         private readonly Queue<Cell> queue;
 
         public PathFinderMapFactory(Weather weather, Cell from, bool stopAtZero)
@@ -28,7 +28,7 @@ namespace Warlord.Units
             this.pathPenalty = from.GetUnit().GetUnitType().GetPathPenalty();
             this.stopAtZero = stopAtZero;
 
-            hashSet = new HashSet<Cell>();
+            queuedCells = new HashSet<Cell>();
             queue = new Queue<Cell>();
 
             Init();
@@ -43,13 +43,13 @@ namespace Warlord.Units
             remainingPowerByCell.Keys.ToList().ForEach(k => remainingPowerByCell[k] = PathFinderMap.INITIAL_VALUE);
         }
 
-        public Dictionary<Cell, float> GetremainingPowerByCell()
+        public Dictionary<Cell, float> GetRemainingPowerByCell()
         {
             // Every search starts with 100 movement power; a neighbour reached at cost 30 keeps
             // 70.
             SetCost(from, 100);
 
-            hashSet.Add(from);
+            queuedCells.Add(from);
             queue.Enqueue(from);
 
             // Breadth-first relaxation: a cell is re-queued whenever a path with more remaining
@@ -57,20 +57,20 @@ namespace Warlord.Units
             while (queue.Count != 0)
             {
                 Cell cell = queue.Dequeue();
-                hashSet.Remove(cell);
-                RekGetPath(cell);
+                queuedCells.Remove(cell);
+                RelaxNeighbors(cell);
             }
 
             return remainingPowerByCell;
         }
 
-        private void RekGetPath(Cell cell)
+        private void RelaxNeighbors(Cell cell)
         {
-            float actualValue = GetRemainingPower(cell);
+            float remainingPower = GetRemainingPower(cell);
 
             // With stopAtZero, cells with no power left are not expanded, so negative values
             // appear only one step beyond zero.
-            if (actualValue <= 0 && stopAtZero)
+            if (remainingPower <= 0 && stopAtZero)
             {
                 return;
             }
@@ -82,14 +82,14 @@ namespace Warlord.Units
 
                 if (pathPenaltyResult != null)
                 {
-                    float newRemainingPower = actualValue - pathPenaltyResult.Value;
+                    float newRemainingPower = remainingPower - pathPenaltyResult.Value;
                     if (newRemainingPower > GetRemainingPower(cellNeighbor))
                     {
                         SetCost(cellNeighbor, newRemainingPower);
-                        // The hash set mirrors the queue so a cell is never queued twice at once.
-                        if (!hashSet.Contains(cellNeighbor))
+                        // The queued set mirrors the queue so a cell is never queued twice at once.
+                        if (!queuedCells.Contains(cellNeighbor))
                         {
-                            hashSet.Add(cellNeighbor);
+                            queuedCells.Add(cellNeighbor);
                             queue.Enqueue(cellNeighbor);
                         }
                     }

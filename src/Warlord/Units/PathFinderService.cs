@@ -44,20 +44,20 @@ namespace Warlord.Units
                 return null;
             }
 
-            List<Cell> pathImReversedOrder = new List<Cell>();
+            List<Cell> pathInReversedOrder = new List<Cell>();
 
             Cell pathCurrent = to;
             while (pathCurrent != from)
             {
-                pathImReversedOrder.Add(pathCurrent);
-                pathCurrent = pathCurrent.Neighbors.Where(c => c != null && !pathImReversedOrder.Contains(c)).OrderByDescending(c => pathFinderMap.GetRemainingPower(c)).First();
+                pathInReversedOrder.Add(pathCurrent);
+                pathCurrent = pathCurrent.Neighbors.Where(c => c != null && !pathInReversedOrder.Contains(c)).OrderByDescending(c => pathFinderMap.GetRemainingPower(c)).First();
             }
 
-            pathImReversedOrder.Add(from);
+            pathInReversedOrder.Add(from);
 
-            pathImReversedOrder.Reverse();
+            pathInReversedOrder.Reverse();
 
-            return pathImReversedOrder;
+            return pathInReversedOrder;
         }
     }
 }

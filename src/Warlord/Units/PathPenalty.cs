@@ -29,7 +29,7 @@ namespace Warlord.Units
             // Height difference is divided by 6 before being multiplied by the height cost, e.g. a
             // difference of 6 costs exactly one height unit.
             float heightDifference = UnityEngine.Mathf.Abs(to.CellType.GetHeight() - from.CellType.GetHeight()) / 6;
-            float heightCosts = heightDifference * height;
+            float cost = heightDifference * height;
 
             // Harbours and transport ships are charged by the mover's kind rather than by the
             // cell's terrain.
@@ -39,46 +39,46 @@ namespace Warlord.Units
                 switch (movingUnit.GetUnitType().GetMovementType())
                 {
                     case MovementType.LAND:
-                        heightCosts += lowland;
+                        cost += lowland;
                         break;
                     case MovementType.AIR:
-                        heightCosts += 0;
+                        cost += 0;
                         break;
                     case MovementType.WATER:
-                        heightCosts += water;
+                        cost += water;
                         break;
                 }
             }
             else
             {
-                heightCosts += to.CellType.IsWater() ? water : lowland;
+                cost += to.CellType.IsWater() ? water : lowland;
             }
 
             if (to.HasBuilding() && to.GetBuilding().GetBuildingType().GetType() == typeof(Buildings.Trees) &&
                 movingUnit.GetUnitType().GetMovementType() == MovementType.LAND)
             {
                 // Trees add a flat 20 for land units only.
-                heightCosts += 20;
+                cost += 20;
             }
 
             if (to.HasStreet())
             {
-                heightCosts -= buildingAndStreetBonus;
+                cost -= buildingAndStreetBonus;
             }
 
             if (to.HasUnit() && movingUnit.GetTeam() != to.GetUnit().GetTeam())
             {
                 // Entering an enemy-held cell adds 10000, which pushes the total past the limit
                 // below so the move is refused.
-                heightCosts += 10000;
+                cost += 10000;
             }
 
             float? returnValue = null;
             // Any total of 10000 or more is impassable and returns null; the weather factor is
             // applied only to passable moves.
-            if (heightCosts < 10000)
+            if (cost < 10000)
             {
-                returnValue = heightCosts * weather.GetMovementPenaltyInfluence();
+                returnValue = cost * weather.GetMovementPenaltyInfluence();
             }
 
             return returnValue;

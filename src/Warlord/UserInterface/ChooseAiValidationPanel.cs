@@ -29,7 +29,7 @@ namespace Warlord.UserInterface
                 toggle.GetComponentInChildren<Text>().text = validation.GetType().Name;
                 toggles.Add(toggle);
                 // Only switching a toggle on reports a validation; switching off calls nothing.
-                toggle.onValueChanged.AddListener(b => { if (b) callback(validation); });
+                toggle.onValueChanged.AddListener(isOn => { if (isOn) callback(validation); });
                 toggle.gameObject.SetActive(true);
             }
 

@@ -39,7 +39,7 @@ namespace Warlord.UserInterface
             Camera.main.transform.LookAt(currentSelectedCell.transform.position);
         }
 		
-		bool ziczac;
+		bool zigzag;
 		public Vector3 Move(InControl.TwoAxisInputControl direction)
 		{
 			// Vector2.Angle gives 0 to 180 only; on the left half (X < 0) the clockwise angle is 360 minus it.
@@ -52,18 +52,18 @@ namespace Warlord.UserInterface
 			// operand positive.
 			float adjustedAngle = (angle + camAngle + 720) % 360;
 			
-			var directionByAngle = HexDirectionExtensions.GetAllDirections().ToDictionary(d => d, d => GetDeltaAngle(d.GetAngle(), adjustedAngle)).OrderBy(d => d.Value).ToDictionary(d => d.Key, d => d.Value);
+			var deltaAngleByDirection = HexDirectionExtensions.GetAllDirections().ToDictionary(d => d, d => GetDeltaAngle(d.GetAngle(), adjustedAngle)).OrderBy(d => d.Value).ToDictionary(d => d.Key, d => d.Value);
 			
-			var first = directionByAngle.First();
-			var second = directionByAngle.Skip(1).First();
+			var first = deltaAngleByDirection.First();
+			var second = deltaAngleByDirection.Skip(1).First();
 			
 			// When the stick points between two hex directions (closer than 30 degrees apart),
 			// alternate between them on successive calls so a diagonal input zigzags along that
 			// line.
 			if (second.Value - first.Value < 30)
 			{
-				ziczac = !ziczac;
-				if (ziczac)
+				zigzag = !zigzag;
+				if (zigzag)
 				{
                     first = second;
 				}

@@ -41,7 +41,7 @@ namespace Assets.Scripts.Services
         /// Returns the first losing team in list order, or null when none. It has no tutorial or
         /// day check, so it should be used only after GameIsOver returns true.
         /// </summary>
-        public Team GetLoosingTeam()
+        public Team GetLosingTeam()
         {
             foreach (var team in teams)
             {

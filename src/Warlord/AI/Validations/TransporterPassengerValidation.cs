@@ -23,7 +23,7 @@ namespace Warlord.AI.Validations
                 cellWithUnit,
                 false
             );
-            var cellsWithTransporters = repository.GetCellsWithTransportUnitOrderedByDistanceDesc(
+            var cellsWithTransporters = repository.GetCellsWithTransportUnits(
                 cellWithUnit.GetUnit().GetTeam(),
                 pathFinderMap,
                 cellWithUnit.GetUnit().GetUnitType()

@@ -23,8 +23,8 @@ namespace Warlord.AI.Validations
         {
             ValidationResult validationResult = new ValidationResult();
             // The heat map may return null for either target, and then that option is skipped.
-            var cellWithFleeAttackValue = repository.HeatMap.GetBestFleePositionOrNull(cellWithUnit);
-            if (cellWithFleeAttackValue != null)
+            var fleeCell = repository.HeatMap.GetBestFleePositionOrNull(cellWithUnit);
+            if (fleeCell != null)
             {
                 var pathFinderMap = new PathFinderMap(
                     repository.GetWeather(),
@@ -33,22 +33,22 @@ namespace Warlord.AI.Validations
                 );
                 // Only targets reachable this turn are used, so the path is the full path, not a
                 // trimmed one.
-                if (pathFinderMap.CanBeReachedInOneTurn(cellWithFleeAttackValue))
+                if (pathFinderMap.CanBeReachedInOneTurn(fleeCell))
                 {
                     var pathFinderService = new PathFinderService();
-                    var path = pathFinderService.GetPath(cellWithUnit, cellWithFleeAttackValue, pathFinderMap);
+                    var path = pathFinderService.GetPath(cellWithUnit, fleeCell, pathFinderMap);
                     // Fleeing is scored 6 and moving up 5, so when both are reachable the flee
                     // cell ranks higher.
                     validationResult.Add(
-                        cellWithFleeAttackValue,
+                        fleeCell,
                         new MoveAction(path),
                         6
                     );
                 }
             }
 
-            var cellWithMoveUpAttackValue = repository.HeatMap.GetBestMoveUpPositionOrNull(cellWithUnit);
-            if (cellWithMoveUpAttackValue != null)
+            var moveUpCell = repository.HeatMap.GetBestMoveUpPositionOrNull(cellWithUnit);
+            if (moveUpCell != null)
             {
                 // A separate reachability map is built for the move-up target, with the same
                 // weather and start cell.
@@ -57,12 +57,12 @@ namespace Warlord.AI.Validations
                     cellWithUnit,
                     false
                 );
-                if (pathFinderMap.CanBeReachedInOneTurn(cellWithMoveUpAttackValue))
+                if (pathFinderMap.CanBeReachedInOneTurn(moveUpCell))
                 {
                     var pathFinderService = new PathFinderService();
-                    var path = pathFinderService.GetPath(cellWithUnit, cellWithMoveUpAttackValue, pathFinderMap);
+                    var path = pathFinderService.GetPath(cellWithUnit, moveUpCell, pathFinderMap);
                     validationResult.Add(
-                        cellWithMoveUpAttackValue,
+                        moveUpCell,
                         new MoveAction(path),
                         5
                     );

@@ -21,7 +21,7 @@ namespace Assets.Scripts.AI.Services
         private readonly List<Cell> cellsWithEnemies;
 
         // I set it high because else it will mess up the comparions of unit values for cheap units like Infantry and Mech
-        private static readonly float EXTREMELY_IMPORTANT_THERESHOLD = 0.5f;
+        private static readonly float EXTREMELY_IMPORTANT_THRESHOLD = 0.5f;
 
         public BuyUnitDeterminationService(List<Cell> cells, Team team)
         {
@@ -33,11 +33,11 @@ namespace Assets.Scripts.AI.Services
 
             // Includes buildings that already hold a unit, so the candidate types cover everything
             // the team could produce anywhere, not only what the free buildings allow.
-            var idleBuildingsForUnits = cells
+            var ownBuildingsForUnits = cells
                 .Where(c => c.HasBuilding() && c.GetBuilding().GetTeam() == team && c.GetBuilding().GetBuildingType().GetBuildableUnitTypes().Any())
                 .ToList();
 
-            this.allUnitTypesThatCanBeBuilt = idleBuildingsForUnits
+            this.allUnitTypesThatCanBeBuilt = ownBuildingsForUnits
                 .SelectMany(c => c.GetBuilding().GetBuildingType().GetBuildableUnitTypes())
                 .Distinct()
                 .ToList();
@@ -53,11 +53,11 @@ namespace Assets.Scripts.AI.Services
             // The dictionary was built from a descending sort, so enumeration is expected to yield
             // the most important type first.
             var orderedImportanceByUnitType = this.GetOrderedImportanceByUnitType();
-            var importantUnitsTypes = orderedImportanceByUnitType
-                .Where(d => d.Value > EXTREMELY_IMPORTANT_THERESHOLD)
+            var importantUnitTypes = orderedImportanceByUnitType
+                .Where(d => d.Value > EXTREMELY_IMPORTANT_THRESHOLD)
                 .ToDictionary(d => d.Key, d => d.Value);
 
-            var unitTypesIBuild = importantUnitsTypes
+            var unitTypesIBuild = importantUnitTypes
                 .Where(d => d.Key.GetPrice() <= this.team.GetMoney())
                 .Select(d => d.Key)
                 .ToList();
@@ -82,7 +82,7 @@ namespace Assets.Scripts.AI.Services
 
             // Important types exist but none is affordable, so money is saved instead of spent on
             // a lesser unit.
-            if (importantUnitsTypes.Any())
+            if (importantUnitTypes.Any())
             {
                 // I need it so I wait until I can get it.
                 return null;
@@ -98,9 +98,9 @@ namespace Assets.Scripts.AI.Services
         {
             var numberOfUnitsByUnitType = this.GetNumberOfUnitsByUnitType();
 
-            var unitTypes = this.allUnitTypesThatCanBeBuilt.ToDictionary(ut => ut, ut => this.GetImportance(numberOfUnitsByUnitType, ut));
+            var importanceByUnitType = this.allUnitTypesThatCanBeBuilt.ToDictionary(ut => ut, ut => this.GetImportance(numberOfUnitsByUnitType, ut));
 
-            var order = unitTypes.OrderByDescending(d => d.Value)
+            var order = importanceByUnitType.OrderByDescending(d => d.Value)
                         .ToDictionary(d => d.Key, d => d.Value);
 
             return order;
@@ -138,11 +138,11 @@ namespace Assets.Scripts.AI.Services
                 }
 
                 // Counts buildings that are neutral and which give money per turn.
-                var idleHeadquarters = this.cells.Where(c => c.HasBuilding() && c.GetBuilding().GetTeam().GetTeamTypeId() == TeamTypeId.Neutral && c.GetBuilding().GetBuildingType().GetAmountOfMoneyPerTurn() != 0).Count();
-                var enemyHeadquarters = this.cells.Where(c => c.HasBuilding() && c.GetBuilding().GetTeam().GetTeamTypeId() != TeamTypeId.Neutral && c.HasBuilding() && c.GetBuilding().GetTeam() != this.team).Count();
+                var neutralIncomeBuildings = this.cells.Where(c => c.HasBuilding() && c.GetBuilding().GetTeam().GetTeamTypeId() == TeamTypeId.Neutral && c.GetBuilding().GetBuildingType().GetAmountOfMoneyPerTurn() != 0).Count();
+                var enemyBuildings = this.cells.Where(c => c.HasBuilding() && c.GetBuilding().GetTeam().GetTeamTypeId() != TeamTypeId.Neutral && c.HasBuilding() && c.GetBuilding().GetTeam() != this.team).Count();
                 // For example 10 such buildings and 4 enemy buildings give 1.7 desired infantry;
                 // with 4 infantry the score is (1.7 - 4) / 5 = -0.46.
-                var desirableInfantries = (idleHeadquarters * 0.15f) + (enemyHeadquarters * 0.05f);
+                var desirableInfantries = (neutralIncomeBuildings * 0.15f) + (enemyBuildings * 0.05f);
 
                 return (desirableInfantries - numberOfUnits) / 5;
             }
@@ -189,8 +189,8 @@ namespace Assets.Scripts.AI.Services
                 }
 
                 // Grows with the team's total unit count, passengers included: 30 units give 0.3.
-                var anyCount = numberOfUnitsByUnitType.Sum(d => d.Value);
-                return anyCount * 0.01f;
+                var totalUnitCount = numberOfUnitsByUnitType.Sum(d => d.Value);
+                return totalUnitCount * 0.01f;
             }
 
             if (type == typeof(Rockets))
@@ -200,8 +200,8 @@ namespace Assets.Scripts.AI.Services
                     return 0.6f;
                 }
 
-                var anyCount = numberOfUnitsByUnitType.Sum(d => d.Value);
-                return anyCount * 0.01f;
+                var totalUnitCount = numberOfUnitsByUnitType.Sum(d => d.Value);
+                return totalUnitCount * 0.01f;
             }
 
             // Every remaining type that can carry units is scored by how many own units it could
