@@ -110,7 +110,7 @@ namespace Warlord.UserInterface
             this.unitDamageLabels.Clear();
             foreach (GameObject label in toBeDestroyedLabels)
             {
-                GameObject.Destroy(label.gameObject);
+                GameObject.Destroy(label);
             }
             foreach (var item in damageByTransformToTrack)
             {

@@ -38,7 +38,7 @@ namespace Warlord.Utils
             if (!hit)
             {
                 // With no physics hit, the cursor point is taken 250 units along the mouse ray.
-                this.raycastHit.point = (Camera.main.ScreenPointToRay((Vector3)nextMousePos).GetPoint(250));
+                this.raycastHit.point = Camera.main.ScreenPointToRay(nextMousePos).GetPoint(250);
             }
 
             if (Input.GetAxis("Mouse ScrollWheel") != 0.0f)

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+using Warlord.Combat;
 using Warlord.Units;
 
 namespace Warlord.AI.Validations
@@ -11,41 +14,41 @@ namespace Warlord.AI.Validations
             this.repository = repository;
         }
 
-        public System.Collections.Generic.List<IAiValidation> GetValidations(IUnitType unitType)
+        public List<IAiValidation> GetValidations(IUnitType unitType)
         {
-            System.Collections.Generic.List<IAiValidation> list = new System.Collections.Generic.List<IAiValidation>();
+            List<IAiValidation> validations = new List<IAiValidation>();
 
             // Every unit type gets the move check, so the returned list is never empty.
-            list.Add(new AI.Validations.SimpleMoveValidation(repository));
+            validations.Add(new SimpleMoveValidation(repository));
 
             // Units with a wide shot never get the plain attack check; they rely on the two
             // wide-shot checks instead.
-            bool canAttack = (unitType.GetWideShot() == null) && Combat.CombatCharacteristics.CanAttack(unitType);
+            bool canAttack = (unitType.GetWideShot() == null) && CombatCharacteristics.CanAttack(unitType);
             if (canAttack)
             {
-                list.Add(new AI.Validations.AttackUnitValidation(repository));
+                validations.Add(new AttackUnitValidation(repository));
             }
 
             if (unitType.GetWideShot() != null)
             {
-                list.Add(new AI.Validations.WideShotValidation(repository));
-                list.Add(new AI.Validations.WideShotPositioningValidation(repository));
+                validations.Add(new WideShotValidation(repository));
+                validations.Add(new WideShotPositioningValidation(repository));
             }
 
-            if (System.Linq.Enumerable.Any(unitType.GetUnitTypesThatCanBeTransported()))
+            if (unitType.GetUnitTypesThatCanBeTransported().Any())
             {
-                list.Add(new AI.Validations.TransporterValidation(repository));
+                validations.Add(new TransporterValidation(repository));
             }
 
             // Exact type comparison, so subclasses of Infantry or Mech get neither the capture nor
             // the passenger check.
-            if (unitType.GetType() == typeof(Units.Infantry) || unitType.GetType() == typeof(Units.Mech))
+            if (unitType.GetType() == typeof(Infantry) || unitType.GetType() == typeof(Mech))
             {
-                list.Add(new AI.Validations.CaptureBuildingValidation(repository));
-                list.Add(new AI.Validations.TransporterPassengerValidation(repository));
+                validations.Add(new CaptureBuildingValidation(repository));
+                validations.Add(new TransporterPassengerValidation(repository));
             }
 
-            return list;
+            return validations;
         }
     }
 }

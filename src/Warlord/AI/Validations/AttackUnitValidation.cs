@@ -1,3 +1,8 @@
+using Warlord.Actions;
+using Warlord.Cells;
+using Warlord.Services;
+using Warlord.Units;
+
 namespace Warlord.AI.Validations
 {
     public class AttackUnitValidation : IAiValidation
@@ -9,10 +14,10 @@ namespace Warlord.AI.Validations
             this.repository = repository;
         }
 
-        public ValidationResult Process(Cells.Cell cellWithUnit)
+        public ValidationResult Process(Cell cellWithUnit)
         {
-            var calculation = new Services.CombatCalculationService();
-            var map = new Units.PathFinderMap(repository.GetWeather(), cellWithUnit, false);
+            var calculation = new CombatCalculationService();
+            var map = new PathFinderMap(repository.GetWeather(), cellWithUnit, false);
             var result = new ValidationResult();
             var cellsWithEnemies = repository.GetCellsWithEnemies(cellWithUnit.GetUnit().GetTeam());
 
@@ -38,7 +43,7 @@ namespace Warlord.AI.Validations
                         const float weightOnOneTurnOperation = 0.32f;
                         if (reachableOnOneTurn)
                         {
-                            var attackAction = new Actions.AttackAction(repository.GetWeather(), cellWithUnit, cellWithEnemy, neighbor);
+                            var attackAction = new AttackAction(repository.GetWeather(), cellWithUnit, cellWithEnemy, neighbor);
                             result.Add(cellWithEnemy, attackAction, evaluation * weightOnOneTurnOperation);
                         }
                         else if (map.CanBeReachedInMultipleTurns(neighbor) && path.Count > 1)
@@ -47,7 +52,7 @@ namespace Warlord.AI.Validations
                             // this turn, so 100 scores 1 instead of 32. Only a trimmed path longer
                             // than one cell yields a move.
                             const float weightOnMultipleTurns = 0.01f;
-                            result.Add(cellWithEnemy, new Actions.MoveAction(path), evaluation * weightOnMultipleTurns);
+                            result.Add(cellWithEnemy, new MoveAction(path), evaluation * weightOnMultipleTurns);
                         }
                     }
                 }
@@ -57,7 +62,7 @@ namespace Warlord.AI.Validations
             return result;
         }
 
-        private float AvoidMovingToBuildings(Cells.Cell neighbor, float evaluation)
+        private float AvoidMovingToBuildings(Cell neighbor, float evaluation)
         {
             if (neighbor.HasBuilding())
             {
@@ -68,7 +73,7 @@ namespace Warlord.AI.Validations
             return evaluation;
         }
 
-        private float DemonizeUnitsThatAreCapturingBuildings(Cells.Cell cell, float evaluation)
+        private float DemonizeUnitsThatAreCapturingBuildings(Cell cell, float evaluation)
         {
             // An enemy counts as capturing when its type can capture and it stands on a building
             // not owned by its team.

@@ -5,7 +5,7 @@ namespace Warlord.UserInterface.Panels
 	/// <summary>
 	/// Keeps at most one action panel open among siblings under the same parent.
 	/// </summary>
-	public class ActionButtonHandler : UnityEngine.MonoBehaviour
+	public class ActionButtonHandler : MonoBehaviour
 	{
 
 		public ActionButtonHandler()
@@ -15,9 +15,8 @@ namespace Warlord.UserInterface.Panels
 		{
 			// GetComponentsInChildren also returns this handler, which is skipped so it stays
 			// open.
-			ActionButtonHandler[] selectionPanels = base.transform.parent.GetComponentsInChildren<ActionButtonHandler>();
-			ActionButtonHandler[] array = selectionPanels;
-			foreach (ActionButtonHandler panel in array)
+			ActionButtonHandler[] selectionPanels = transform.parent.GetComponentsInChildren<ActionButtonHandler>();
+			foreach (ActionButtonHandler panel in selectionPanels)
 			{
 				if (panel != this)
 				{

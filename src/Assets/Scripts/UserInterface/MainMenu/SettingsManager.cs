@@ -1,10 +1,11 @@
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.UI;
+using Warlord.Stage;
 
 namespace Assets.Scripts.UserInterface.MainMenu
 {
-	public class SettingsManager : UnityEngine.MonoBehaviour
+	public class SettingsManager : MonoBehaviour
 	{
 		public AudioMixer AudioMixer;
 		public AudioSource TestSfx;
@@ -19,9 +20,9 @@ namespace Assets.Scripts.UserInterface.MainMenu
 		{
 			// Settings are loaded before the controls are set, so the sliders show saved values.
 			SettingsManagerIo.LoadSettings();
-			DisableAnimationsToggle.isOn = Warlord.Stage.GlobalSettings.Instance.DisabledAnimations;
-			MusicVolumeSlider.value = Warlord.Stage.GlobalSettings.Instance.MusicVolume;
-			SfxVolumeSlider.value = Warlord.Stage.GlobalSettings.Instance.SfxVolume;
+			DisableAnimationsToggle.isOn = GlobalSettings.Instance.DisabledAnimations;
+			MusicVolumeSlider.value = GlobalSettings.Instance.MusicVolume;
+			SfxVolumeSlider.value = GlobalSettings.Instance.SfxVolume;
 			// Sets the mixer directly, because it is set up even if setting the slider values
 			// fires no change callback.
 			UpdateMixer();
@@ -31,18 +32,18 @@ namespace Assets.Scripts.UserInterface.MainMenu
 		/// </summary>
 		public void DisableAnimations(bool isOn)
 		{
-			Warlord.Stage.GlobalSettings.Instance.DisabledAnimations = isOn;
+			GlobalSettings.Instance.DisabledAnimations = isOn;
 			SaveSettings();
 		}
 		public void SetMusicVolume(float value)
 		{
-			Warlord.Stage.GlobalSettings.Instance.MusicVolume = value;
+			GlobalSettings.Instance.MusicVolume = value;
 			SaveSettings();
 			UpdateMixer();
 		}
 		public void SetSfxVolume(float value)
 		{
-			Warlord.Stage.GlobalSettings.Instance.SfxVolume = value;
+			GlobalSettings.Instance.SfxVolume = value;
 			SaveSettings();
 			UpdateMixer();
 			// Plays a sample so the player hears the new effects level.
@@ -50,8 +51,8 @@ namespace Assets.Scripts.UserInterface.MainMenu
 		}
 		private void UpdateMixer()
 		{
-			AudioMixer.SetFloat("MusicVol", LerpVolume(Warlord.Stage.GlobalSettings.Instance.MusicVolume));
-			AudioMixer.SetFloat("SfxVol", LerpVolume(Warlord.Stage.GlobalSettings.Instance.SfxVolume));
+			AudioMixer.SetFloat("MusicVol", LerpVolume(GlobalSettings.Instance.MusicVolume));
+			AudioMixer.SetFloat("SfxVol", LerpVolume(GlobalSettings.Instance.SfxVolume));
 		}
 		/// <summary>
 		/// Maps a 0..1 slider to -80..0 dB along a sine curve; 0.5 gives sin(pi/4)=0.707, so about

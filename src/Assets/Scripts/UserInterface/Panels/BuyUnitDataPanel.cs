@@ -11,13 +11,13 @@ namespace Assets.Scripts.UserInterface.Panels
 	/// <summary>
 	/// Shows which unit types a unit beats, matches, loses to and can carry.
 	/// </summary>
-	public class BuyUnitDataPanel : UnityEngine.MonoBehaviour
+	public class BuyUnitDataPanel : MonoBehaviour
 	{
-		public UnityEngine.UI.Image UnitImage;
-		public UnityEngine.GameObject GoodAgainstPanel;
-		public UnityEngine.GameObject NeutralPanel;
-		public UnityEngine.GameObject WeakAgainstPanel;
-		public UnityEngine.GameObject TransportPanel;
+		public Image UnitImage;
+		public GameObject GoodAgainstPanel;
+		public GameObject NeutralPanel;
+		public GameObject WeakAgainstPanel;
+		public GameObject TransportPanel;
 		public BuyUnitDataPanel()
 		{
 		}
@@ -36,17 +36,17 @@ namespace Assets.Scripts.UserInterface.Panels
 			this.InitEntryPanel(spriteByUnitType, NeutralPanel, neutralUnitTypes);
 			List<IUnitType> weakAgainstUnitTypes = CombatCharacteristics.GetWeakAgainstUnitTypes(unitType);
 			this.InitEntryPanel(spriteByUnitType, WeakAgainstPanel, weakAgainstUnitTypes);
-			List<IUnitType> transportableUnitTypes = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(unitType.GetUnitTypesThatCanBeTransported(), (System.Type type) => Warlord.Units.UnitTypeFactory.GetByType(type)));
+			List<IUnitType> transportableUnitTypes = unitType.GetUnitTypesThatCanBeTransported().Select(type => UnitTypeFactory.GetByType(type)).ToList();
 			this.InitEntryPanel(spriteByUnitType, TransportPanel, transportableUnitTypes);
 		}
 		private void InitEntryPanel(Dictionary<IUnitType, Sprite> spriteByUnitType, GameObject panel, List<IUnitType> unitTypes)
 		{
 			// Clears the previous entries but keeps the template image if it sits inside the
 			// panel.
-			GameObjectExtensions.DestroyAllChildren(panel, this.UnitImage.transform);
+			panel.DestroyAllChildren(this.UnitImage.transform);
 			foreach (var unitType in unitTypes)
 			{
-				UnityEngine.UI.Image image = UnityEngine.Object.Instantiate(this.UnitImage.gameObject, panel.transform).GetComponent<UnityEngine.UI.Image>();
+				Image image = Object.Instantiate(this.UnitImage.gameObject, panel.transform).GetComponent<Image>();
 				// Throws if a listed type has no sprite; spriteByUnitType must cover every type.
 				image.sprite = spriteByUnitType[unitType];
 				image.gameObject.SetActive(true);

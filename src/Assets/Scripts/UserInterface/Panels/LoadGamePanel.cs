@@ -15,7 +15,7 @@ namespace Assets.Scripts.UserInterface.Panels
 
         private void Awake()
         {
-            EntryPrefab.gameObject.SetActive(false);
+            EntryPrefab.SetActive(false);
         }
 
         public void Activate(System.Action<string> onRespond)
@@ -46,7 +46,7 @@ namespace Assets.Scripts.UserInterface.Panels
                 // The first listed save is selected for the gamepad.
                 if (totalData == saves.First() && InputManager.Instance.isGamepadControl)
                 {
-                    EventSystem.current.SetSelectedGameObject(entry.gameObject);
+                    EventSystem.current.SetSelectedGameObject(entry);
                 }
 				
                 entry.transform.Find("Description").GetComponent<TextMeshProUGUI>().text =  Path.GetFileNameWithoutExtension(totalDatas[totalData]) + " " + totalData.DateTime.ToString();

@@ -17,7 +17,7 @@ namespace Assets.Scripts.UserInterface.Panels
 
         private void Awake()
         {
-            EntryPrefab.gameObject.SetActive(false);
+            EntryPrefab.SetActive(false);
         }
         
         public void Activate(Action<string> onRespond)
@@ -46,7 +46,7 @@ namespace Assets.Scripts.UserInterface.Panels
 
                 if (i == 0 && InputManager.Instance.isGamepadControl)
                 {
-                    EventSystem.current.SetSelectedGameObject(entry.gameObject);
+                    EventSystem.current.SetSelectedGameObject(entry);
                 }
 
                 // Matches by the digit in the file name, not in the folder's path.

@@ -16,7 +16,7 @@ namespace Assets.Scripts.UserInterface.MainMenu.Selection
 		public void CreateButtons(ButtonFactory buttonFactory, ButtonSelectionFactory buttonSelectionFactory, System.Action<IButtonSelection> onNextSelection)
 		{
 			Dictionary<GameFileIo.TotalData, string> saves = GameFileIo.LoadSavefiles();
-			if (System.Linq.Enumerable.Any(saves))
+			if (saves.Any())
 			{
 				buttonFactory.CreateButton("Continue", delegate()
 				{
@@ -24,7 +24,7 @@ namespace Assets.Scripts.UserInterface.MainMenu.Selection
 					onNextSelection(null);
 					// Loads whichever save the dictionary yields first; its ordering comes from
 					// LoadSavefiles.
-					MainMenuManager.Instance.LoadLevel(System.Linq.Enumerable.First(saves).Value);
+					MainMenuManager.Instance.LoadLevel(saves.First().Value);
 				});
 			}
 			buttonFactory.CreateButton("New Game", delegate()
@@ -40,7 +40,7 @@ namespace Assets.Scripts.UserInterface.MainMenu.Selection
 				onNextSelection(null);
 				// Single throws unless exactly one level path contains "TUTORIAL", so a missing or
 				// duplicated tutorial file breaks this button.
-				MainMenuManager.Instance.LoadLevel(System.Linq.Enumerable.Single(System.Linq.Enumerable.Where(GameFileIo.GetLevelPaths(), (string p) => p.Contains("TUTORIAL"))));
+				MainMenuManager.Instance.LoadLevel(GameFileIo.GetLevelPaths().Where(p => p.Contains("TUTORIAL")).Single());
 			});
 			buttonFactory.CreateButton("Settings", delegate()
 			{

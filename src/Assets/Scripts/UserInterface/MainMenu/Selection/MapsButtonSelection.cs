@@ -16,23 +16,23 @@ namespace Assets.Scripts.UserInterface.MainMenu.Selection
 	/// </summary>
 	public class MapsButtonSelection : IButtonSelection
 	{
-		private UnityEngine.UI.Image mapPreviewImage;
-		private MapsButtonSelection.MapType mapType;
-		public MapsButtonSelection(UnityEngine.UI.Image mapPreviewImage, MapsButtonSelection.MapType mapType, MapsButtonSelection.MapDifficulty mapDifficulty)
+		private Image mapPreviewImage;
+		private MapType mapType;
+		public MapsButtonSelection(Image mapPreviewImage, MapType mapType, MapDifficulty mapDifficulty)
 		{
 			this.mapPreviewImage = mapPreviewImage;
 			this.mapType = mapType;
 		}
 		public void CreateButtons(ButtonFactory buttonFactory, ButtonSelectionFactory buttonSelectionFactory, System.Action<IButtonSelection> onNextSelection)
 		{
-			if (mapType == MapsButtonSelection.MapType.Autosave || mapType == MapsButtonSelection.MapType.Slot)
+			if (mapType == MapType.Autosave || mapType == MapType.Slot)
 			{
 				// Saves are told apart only by whether their path contains "autosave" or "slot".
-				string typename = mapType == MapsButtonSelection.MapType.Autosave ? "autosave" : "slot";
+				string typename = mapType == MapType.Autosave ? "autosave" : "slot";
 				Dictionary<GameFileIo.TotalData, string> files = GetFiles();
 				// A path holding neither word is listed under neither type.
-				Dictionary<GameFileIo.TotalData, string> autosaves = System.Linq.Enumerable.ToDictionary(System.Linq.Enumerable.Where(files, (KeyValuePair<GameFileIo.TotalData, string> d) => d.Value.Contains(typename)), (KeyValuePair<GameFileIo.TotalData, string> d) => d.Key, (KeyValuePair<GameFileIo.TotalData, string> d) => d.Value);
-				foreach (KeyValuePair<GameFileIo.TotalData, string> kvp in autosaves)
+				Dictionary<GameFileIo.TotalData, string> savesOfType = files.Where(d => d.Value.Contains(typename)).ToDictionary(d => d.Key, d => d.Value);
+				foreach (KeyValuePair<GameFileIo.TotalData, string> kvp in savesOfType)
 				{
 					GameFileIo.TotalData map = kvp.Key;
 					string path = kvp.Value;
@@ -46,21 +46,21 @@ namespace Assets.Scripts.UserInterface.MainMenu.Selection
 					// Assumes the button prefab already carries an EventTrigger; a prefab without
 					// one gives a null here.
 					UnityEventTrigger et = button.GetComponent<UnityEventTrigger>();
-					UnityEngine.EventSystems.EventTrigger.Entry entry = new UnityEngine.EventSystems.EventTrigger.Entry();
-					entry.eventID = UnityEventTriggerType.PointerEnter;
-					entry.callback.AddListener(delegate(UnityEngine.EventSystems.BaseEventData data)
+					UnityEventTrigger.Entry entryEnter = new UnityEventTrigger.Entry();
+					entryEnter.eventID = UnityEventTriggerType.PointerEnter;
+					entryEnter.callback.AddListener(delegate(UnityEngine.EventSystems.BaseEventData data)
 					{
 						// Save previews use the screenshot already loaded with the save data.
 						this.UpdateMapImage(map.Screenshot);
 					});
-					et.triggers.Add(entry);
-					UnityEngine.EventSystems.EventTrigger.Entry entry2 = new UnityEngine.EventSystems.EventTrigger.Entry();
-					entry2.eventID = UnityEventTriggerType.PointerExit;
-					entry2.callback.AddListener(delegate(UnityEngine.EventSystems.BaseEventData data)
+					et.triggers.Add(entryEnter);
+					UnityEventTrigger.Entry entryExit = new UnityEventTrigger.Entry();
+					entryExit.eventID = UnityEventTriggerType.PointerExit;
+					entryExit.callback.AddListener(delegate(UnityEngine.EventSystems.BaseEventData data)
 					{
 						this.mapPreviewImage.gameObject.SetActive(false);
 					});
-					et.triggers.Add(entry2);
+					et.triggers.Add(entryExit);
 				}
 				buttonFactory.CreateButton("Back", delegate()
 				{
@@ -69,36 +69,31 @@ namespace Assets.Scripts.UserInterface.MainMenu.Selection
 			}
 			else
 			{
-				List<string> maps = this.GetMapsByMapSize();
-				using (List<string>.Enumerator enumerator2 = maps.GetEnumerator())
+				foreach (string path in this.GetMapsByMapSize())
 				{
-					while (enumerator2.MoveNext())
+					string mapName = Path.GetFileNameWithoutExtension(path);
+					Button button = buttonFactory.CreateButton(mapName, delegate()
 					{
-						string path = enumerator2.Current;
-						string mapname = Path.GetFileNameWithoutExtension(path);
-						Button button2 = buttonFactory.CreateButton(mapname, delegate()
-						{
-							onNextSelection.Invoke(null);
-							MainMenuManager.Instance.LoadLevel(path);
-						});
-						UnityEventTrigger et2 = button2.GetComponent<UnityEventTrigger>();
-						UnityEngine.EventSystems.EventTrigger.Entry entry3 = new UnityEngine.EventSystems.EventTrigger.Entry();
-						entry3.eventID = UnityEventTriggerType.PointerEnter;
-						entry3.callback.AddListener(delegate(UnityEngine.EventSystems.BaseEventData data)
-						{
-							// Map previews reread the level file on every hover instead of caching
-							// its screenshot.
-							this.UpdateMapImage(GameFileIo.LoadLevel(path).Screenshot);
-						});
-						et2.triggers.Add(entry3);
-						UnityEngine.EventSystems.EventTrigger.Entry entry4 = new UnityEngine.EventSystems.EventTrigger.Entry();
-						entry4.eventID = UnityEventTriggerType.PointerExit;
-						entry4.callback.AddListener(delegate(UnityEngine.EventSystems.BaseEventData data)
-						{
-							this.mapPreviewImage.gameObject.SetActive(false);
-						});
-						et2.triggers.Add(entry4);
-					}
+						onNextSelection.Invoke(null);
+						MainMenuManager.Instance.LoadLevel(path);
+					});
+					UnityEventTrigger et = button.GetComponent<UnityEventTrigger>();
+					UnityEventTrigger.Entry entryEnter = new UnityEventTrigger.Entry();
+					entryEnter.eventID = UnityEventTriggerType.PointerEnter;
+					entryEnter.callback.AddListener(delegate(UnityEngine.EventSystems.BaseEventData data)
+					{
+						// Map previews reread the level file on every hover instead of caching
+						// its screenshot.
+						this.UpdateMapImage(GameFileIo.LoadLevel(path).Screenshot);
+					});
+					et.triggers.Add(entryEnter);
+					UnityEventTrigger.Entry entryExit = new UnityEventTrigger.Entry();
+					entryExit.eventID = UnityEventTriggerType.PointerExit;
+					entryExit.callback.AddListener(delegate(UnityEngine.EventSystems.BaseEventData data)
+					{
+						this.mapPreviewImage.gameObject.SetActive(false);
+					});
+					et.triggers.Add(entryExit);
 				}
 				buttonFactory.CreateButton("Back", delegate()
 				{
@@ -114,30 +109,29 @@ namespace Assets.Scripts.UserInterface.MainMenu.Selection
 		/// </summary>
 		private List<string> GetMapsByMapSize()
 		{
-			List<string> maps = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(GameFileIo.GetLevelPaths(), (string p) => !p.Contains("TUTORIAL")));
-			List<string> large = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(maps, (string p) => System.Linq.Enumerable.Contains(new string[]
+			List<string> maps = GameFileIo.GetLevelPaths().Where(p => !p.Contains("TUTORIAL")).ToList();
+			List<string> large = maps.Where(p => new string[]
 			{
 				"Thunderstorm"
-			}, System.IO.Path.GetFileNameWithoutExtension(p))));
-			List<string> medium = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(maps, (string p) => System.Linq.Enumerable.Contains(new string[]
+			}.Contains(Path.GetFileNameWithoutExtension(p))).ToList();
+			List<string> medium = maps.Where(p => new string[]
 			{
 				"Balanced War",
 				"Central Island",
 				"Turn Around"
-			}, System.IO.Path.GetFileNameWithoutExtension(p))));
+			}.Contains(Path.GetFileNameWithoutExtension(p))).ToList();
 			// A map renamed or newly added lands in small until it is listed above.
-			List<string> small = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(maps, (string p) => !large.Contains(p) && !medium.Contains(p)));
-			MapsButtonSelection.MapType mapType = this.mapType;
-			if (mapType == MapsButtonSelection.MapType.Small)
+			List<string> small = maps.Where(p => !large.Contains(p) && !medium.Contains(p)).ToList();
+			if (mapType == MapType.Small)
 			{
 				return small;
 			}
-			if (mapType == MapsButtonSelection.MapType.Medium)
+			if (mapType == MapType.Medium)
 			{
 				return medium;
 			}
 			// Tutorial, Autosave and Slot reach this point only by mistake and throw.
-			if (mapType != MapsButtonSelection.MapType.Large)
+			if (mapType != MapType.Large)
 			{
 				throw new System.ArgumentOutOfRangeException();
 			}
@@ -153,12 +147,12 @@ namespace Assets.Scripts.UserInterface.MainMenu.Selection
 			this.mapPreviewImage.gameObject.SetActive(true);
 			// The 384x216 size is replaced by LoadImage, which resizes the texture to the decoded
 			// image.
-			UnityEngine.Texture2D tex = new UnityEngine.Texture2D(384, 216);
+			Texture2D tex = new Texture2D(384, 216);
 			tex.LoadImage(image);
 			tex.Apply();
 			// The sprite covers the whole decoded texture with a centered pivot.
-			UnityEngine.Rect rec = new UnityEngine.Rect(0f, 0f, (float)tex.width, (float)tex.height);
-			UnityEngine.Sprite sprite = UnityEngine.Sprite.Create(tex, rec, new UnityEngine.Vector2(0.5f, 0.5f), 100f);
+			Rect rect = new Rect(0f, 0f, tex.width, tex.height);
+			Sprite sprite = Sprite.Create(tex, rect, new Vector2(0.5f, 0.5f), 100f);
 			this.mapPreviewImage.sprite = sprite;
 		}
 		/// <summary>
